@@ -1,0 +1,13 @@
+namespace TeamUtility.IO
+{
+    /// <summary>
+    /// Four player slots, though TeamController drives only two teams.
+    /// </summary>
+    public enum PlayerID
+    {
+        One,
+        Two,
+        Three,
+        Four
+    }
+}
