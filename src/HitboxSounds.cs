@@ -9,7 +9,7 @@ public class HitboxSounds : HitboxModifier {
 	private bool pitchBend;
 	private float volume;
 	
-	public HitboxSounds(string sound1, string sound2, bool pitchBend, float volume){
+	public HitboxSounds(string sound1, string sound2, bool pitchBend, float volume = 1f){
 		this.sound1 = sound1;
 		this.sound2 = sound2;
 		this.pitchBend = pitchBend;

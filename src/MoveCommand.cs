@@ -11,7 +11,7 @@ public class MoveCommand{
 	public bool inAir;
 	public int ultStars;
 
-	public MoveCommand(string moveName,string[] originalInputs,bool onGround, bool inAir, int ultStars){
+	public MoveCommand(string moveName,string[] originalInputs,bool onGround, bool inAir, int ultStars = 0){
 		this.moveName = moveName;
 		this.onGround = onGround;
 		this.inAir = inAir;

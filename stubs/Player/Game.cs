@@ -1,0 +1,121 @@
+// Stand-in for the Unity player: registers the scenes, reads one step a line, runs the frames
+// and prints what the game shows.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Text;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Player
+{
+    class Game
+    {
+        internal const string TitleScene = "TitleScene";
+        readonly TextWriter output;
+
+        internal Game(TextWriter output, int? seed, string dataFolder)
+        {
+            this.output = output;
+            Engine.Reset();
+            Build.clicks.Clear();
+            if (seed.HasValue) UnityEngine.Random.InitState(seed.Value);
+            PlayerPrefs.folder = dataFolder ?? ".";
+            Debug.output = s => output.WriteLine("[log] " + s);
+            AudioSource.played = s => output.WriteLine("[sound] " + s.clip.name + " volume " + F(s.volume) + " pitch " + F(s.pitch));
+            Engine.sceneLoaded = s => output.WriteLine("[scene] " + s);
+            Assets.Register();
+            Engine.RegisterScene(TitleScene, Scenes.Title);
+            Engine.RegisterScene("InputEditorScene", Scenes.InputEditor);
+            Engine.RegisterScene("CharacterSelectScreen", Scenes.CharacterSelect);
+            Engine.RegisterScene("ZebuguDiningRoom", Scenes.Battle);
+            Engine.LoadSceneNow(TitleScene);
+        }
+
+        static string F(float f) { return f.ToString("0.00", CultureInfo.InvariantCulture); }
+
+        // Runs one frame with the given keys held and raw axes set.
+        internal void Frame(IEnumerable<KeyCode> keys, IDictionary<string, float> axes)
+        {
+            Input.Set(keys, axes);
+            Engine.RunFrame();
+        }
+
+        internal void Frames(int count, params KeyCode[] keys)
+        {
+            for (int i = 0; i < count; i++) Frame(keys, new Dictionary<string, float>());
+        }
+
+        // One step: "KEY KEY joy_0_axis_1=0.5 [frames]", "wait N", "click NAME", "screen".
+        // Returns false on "quit".
+        internal bool Step(string line)
+        {
+            string[] words = line.Trim().Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+            if (words.Length == 0 || words[0].StartsWith("#")) return true;
+            switch (words[0].ToLowerInvariant())
+            {
+                case "quit": return false;
+                case "screen": output.Write(Screen()); return true;
+                case "click": Click(string.Join(" ", words, 1, words.Length - 1)); Frames(1); return true;
+                case "wait": Frames(words.Length > 1 ? int.Parse(words[1]) : 1); return true;
+            }
+            List<KeyCode> keys = new List<KeyCode>();
+            Dictionary<string, float> axes = new Dictionary<string, float>();
+            int frames = 1;
+            for (int i = 0; i < words.Length; i++)
+            {
+                string w = words[i];
+                int n;
+                KeyCode k;
+                if (i == words.Length - 1 && int.TryParse(w, out n)) frames = n;
+                else if (w.Contains("=")) axes[w.Substring(0, w.IndexOf('='))] = float.Parse(w.Substring(w.IndexOf('=') + 1), CultureInfo.InvariantCulture);
+                else if (Enum.TryParse(w, true, out k) && !char.IsDigit(w[0])) keys.Add(k);
+                else throw new FormatException("unknown key '" + w + "'");
+            }
+            for (int i = 0; i < frames; i++) Frame(keys, axes);
+            return true;
+        }
+
+        // Clicks a named button or toggle, as Unity's event system would.
+        internal void Click(string name)
+        {
+            foreach (KeyValuePair<GameObject, System.Action> c in new List<KeyValuePair<GameObject, System.Action>>(Build.clicks))
+            {
+                if (c.Key == null || c.Key.name != name || !c.Key.activeInHierarchy) continue;
+                Toggle t = c.Key.GetComponent<Toggle>();
+                if (t != null) t.isOn = !t.isOn;
+                output.WriteLine("[click] " + name);
+                c.Value();
+                return;
+            }
+            output.WriteLine("[click] no button named " + name);
+        }
+
+        // The screen as text: the scene, visible texts, sliders, toggles and fighters.
+        internal string Screen()
+        {
+            StringBuilder sb = new StringBuilder();
+            sb.AppendLine("== " + Engine.activeScene + " ==");
+            foreach (GameObject go in Engine.SceneObjects())
+            {
+                if (!go.activeInHierarchy) continue;
+                Text t = go.GetComponent<Text>();
+                if (t != null && t.enabled && t.text.Length > 0) sb.AppendLine(go.name + ": " + t.text.Replace("\n", " / "));
+                Slider s = go.GetComponent<Slider>();
+                if (s != null) sb.AppendLine(go.name + " [slider] " + F(s.value));
+                Toggle tg = go.GetComponent<Toggle>();
+                if (tg != null) sb.AppendLine(go.name + " [toggle] " + (tg.isOn ? "on" : "off"));
+                BattleController b = go.GetComponent<BattleController>();
+                if (b != null)
+                {
+                    Vector3 p = go.transform.position;
+                    Action a = b.getCurrentAction();
+                    sb.AppendLine("fighter " + b.charName + " P" + (b.playerNum ? 1 : 2) + " at (" + F(p.x) + ", " + F(p.y) + ") facing " + (b.getDirection() ? "right" : "left")
+                        + " action " + (a == null ? "-" : a.getActionName()) + " health " + b.health + "/" + b.maxHealth + " energy " + b.energy + "/" + b.maxEnergy);
+                }
+            }
+            return sb.ToString();
+        }
+    }
+}

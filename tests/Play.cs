@@ -1,0 +1,41 @@
+using System;
+using System.IO;
+using Player;
+using UnityEngine;
+using Xunit;
+
+// The engine stand-in holds statics, so the tests that drive it run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Tests
+{
+    // Starts the player on a fresh data folder and drives it step by step, as a user would.
+    class Play
+    {
+        internal readonly Game game;
+        internal readonly StringWriter output = new StringWriter();
+        internal readonly string data;
+
+        internal Play(int seed = 1, string dataFolder = null)
+        {
+            data = dataFolder ?? Path.Combine(Path.GetTempPath(), "gametest-" + Guid.NewGuid().ToString("N"));
+            game = new Game(output, seed, data);
+        }
+
+        internal Play Do(params string[] steps)
+        {
+            foreach (string s in steps) game.Step(s);
+            return this;
+        }
+
+        internal string Screen() { return game.Screen(); }
+        internal string Scene() { return SceneManagerName(); }
+        static string SceneManagerName() { return UnityEngine.SceneManagement.SceneManager.GetActiveScene().name; }
+
+        // Title, then the input editor.
+        internal static Play ToInputEditor(int seed = 1, string dataFolder = null)
+        {
+            return new Play(seed, dataFolder).Do("Space", "wait 2");
+        }
+    }
+}
