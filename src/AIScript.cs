@@ -107,14 +107,12 @@ public class AIScript{
     public void saveToFile(string filename)
     {
         //First convert the AI into a string.
-        string file = string.Empty;
-        // Repeated string concatenation over roughly 49 million cells copies the string on every
-        // step.
+        System.Text.StringBuilder file = new System.Text.StringBuilder(aiArray.Length);
         foreach (byte b in aiArray) {
-            file += System.Convert.ToChar(b);
+            file.Append(System.Convert.ToChar(b));
         }
         //Second write it to a file
-        System.IO.File.WriteAllText("AI/" + filename + ".txt", file);
+        System.IO.File.WriteAllText("AI/" + filename + ".txt", file.ToString());
     }
 
     //Deletes a file
@@ -126,7 +124,7 @@ public class AIScript{
     public void modifyRandomly(int percent) {
         // Cells are picked with replacement, so some may change twice and fewer than percent of
         // them are altered.
-        for (int z = 0; z < ((aiArray.Length * percent) / 100); z++) {
+        for (long z = 0; z < (((long)aiArray.Length * percent) / 100); z++) {
             //Generate a random number to choose a random index and then a random number to set it to.
             int x = Random.Range(0, aiArray.GetLength(0));
             int y = Random.Range(0, aiArray.GetLength(1));
@@ -223,7 +221,7 @@ public class AIScript{
         }
 
         //Determine the button being pressed.
-        int buttonPressed = -1;
+        int buttonPressed = 56;
         // Two buttons encode as second * 7 + first; e.g. buttons 2 and 5 give 5 * 7 + 2 = 37.
         if (chosenButton1 != -1 && chosenButton2 != -1) {
             buttonPressed = chosenButton2 * 7 + chosenButton1;
