@@ -98,8 +98,8 @@ public class ActionPhysicalClash : ActionModifier{
             float clash = BattleController.getMult(CameraController.currentCam.player2.GetComponent<BattleController>().clash);
             bool hit = false;
             float dmg = 0;
-            // Both branches require playerNum true, so only that player's side builds the hitbox;
-            // equal counts take the second branch.
+            // The loser's own copy builds the hitbox on itself: player 1's copy when count1 is
+            // lower, player 2's copy otherwise, so equal counts hit player 2.
             if(count1 < count2 && action.getEntity().GetComponent<BattleController>().playerNum)
             {
                 // The damage scales by the ratio of multipliers, e.g. multipliers 1.2 and 1.0 give
@@ -107,7 +107,7 @@ public class ActionPhysicalClash : ActionModifier{
                 dmg = 2500f * clash / otherClash;
                 hit = true;
             }
-            if(count1 >= count2 && action.getEntity().GetComponent<BattleController>().playerNum)
+            if(count1 >= count2 && !action.getEntity().GetComponent<BattleController>().playerNum)
             {
                 dmg = 2500f * otherClash / clash;
                 hit = true;

@@ -705,6 +705,8 @@ public class CharacterSelectScript : MonoBehaviour {
 							Destroy(obj);
 						}
 						selections1 = new List<GameObject>();
+						teamControl.team1 = new List<string>();
+						teamControl.costumes1 = new List<int>();
 					} else {
 						SetRosterToFavorites (favIndex1, true);
 					}
@@ -958,6 +960,8 @@ public class CharacterSelectScript : MonoBehaviour {
 							Destroy(obj);
 						}
 						selections2 = new List<GameObject>();
+						teamControl.team2 = new List<string>();
+						teamControl.costumes2 = new List<int>();
 					} else {
 						SetRosterToFavorites (favIndex2, false);
 					}

@@ -37,5 +37,14 @@ namespace Tests
         {
             return new Play(seed, dataFolder).Do("Space", "wait 2");
         }
+
+        // A battle started directly, as the select screen leaves it ("" is a random slot);
+        // human2 false gives side 2 to the computer.
+        internal static Play ToBattle(string[] team1, string[] team2, bool human2 = true, int seed = 1)
+        {
+            Play p = new Play(seed);
+            Scenes.StartBattle(team1, team2, true, human2);
+            return p;
+        }
     }
 }

@@ -80,13 +80,13 @@ namespace Player
         }
 
         // A prefab: an asset that is never in a scene, copied by Instantiate.
-        internal static GameObject Prefab(string name, Action<GameObject> fill)
+        internal static GameObject Prefab(string name, Action<GameObject> fill, bool ui = false)
         {
             bool was = Engine.buildingAssets;
             Engine.buildingAssets = true;
             try
             {
-                GameObject go = Go(name);
+                GameObject go = Go(name, null, ui);
                 fill(go);
                 return go;
             }

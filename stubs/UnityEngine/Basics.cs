@@ -32,11 +32,15 @@ namespace UnityEngine
     // Kept in a file in the folder the player chooses, written on every change.
     public static class PlayerPrefs
     {
-        internal static string folder = ".";
+        static string dir = ".";
+        static Dictionary<string, string> cache;
+        // Read once into memory, as Unity does; choosing the folder (a restart) reads it again.
+        internal static string folder { get { return dir; } set { dir = value; cache = null; } }
         static string File_ { get { return Path.Combine(folder, "playerprefs.txt"); } }
         static Dictionary<string, string> Read()
         {
-            Dictionary<string, string> d = new Dictionary<string, string>();
+            if (cache != null) return cache;
+            Dictionary<string, string> d = cache = new Dictionary<string, string>();
             if (!File.Exists(File_)) return d;
             foreach (string line in File.ReadAllLines(File_))
             {
@@ -48,6 +52,8 @@ namespace UnityEngine
         static void Write(string key, string value)
         {
             Dictionary<string, string> d = Read();
+            string old;
+            if (d.TryGetValue(key, out old) && old == value) return;
             d[key] = value;
             Directory.CreateDirectory(folder);
             List<string> lines = new List<string>();

@@ -72,7 +72,9 @@ namespace UnityEngine
             {
                 if (!ownsMaterials)
                 {
-                    for (int i = 0; i < shared.Length; i++) if (shared[i] != null) shared[i] = Object.Instantiate(shared[i]);
+                    Material[] own = new Material[shared.Length];
+                    for (int i = 0; i < shared.Length; i++) own[i] = shared[i] == null ? null : Object.Instantiate(shared[i]);
+                    shared = own;
                     ownsMaterials = true;
                 }
                 return (Material[])shared.Clone();
