@@ -29,8 +29,8 @@ public class MyInput : MonoBehaviour
         defaults = InputManager.GetInputConfiguration(PlayerID.One).axes;
 
         // Defaults are captured from the configuration before Load runs, so they hold whatever
-        // axes existed ahead of loading saved settings; ResetInputs puts back this same list
-        // object.
+        // axes existed ahead of loading saved settings; ResetInputs puts back copies of
+        // this list.
         InputManager.Load();
 
         // Assumes a Canvas exists with a child named "Panel" that has a child named "SelectPanel";
@@ -396,9 +396,8 @@ public class MyInput : MonoBehaviour
     /// </summary>
     public void ResetInputs()
     {
-        // Assigns the saved list reference itself, so any rebind made after this also changes
-        // defaults, and a second reset does not restore the earlier values.
-        InputManager.GetInputConfiguration(PlayerID.One).axes = defaults;
+        // Puts in copies of the defaults, so later rebinds leave them as they are for the next reset.
+        InputManager.GetInputConfiguration(PlayerID.One).axes = defaults.ConvertAll(a => a.Clone());
     }
 
     /// <summary>

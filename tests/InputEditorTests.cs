@@ -52,6 +52,8 @@ namespace Tests
             Assert.Contains("LightPunch_1 KeyText: X", again.Screen());
             again.Do("click Reset", "wait");
             Assert.Contains("LightPunch_1 KeyText: U", again.Screen());
+            again.Do("click LightPunch_1 Key", "Y", "wait", "click Reset", "wait");
+            Assert.Contains("LightPunch_1 KeyText: U", again.Screen());
         }
 
         [Fact]

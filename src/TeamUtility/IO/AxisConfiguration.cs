@@ -16,5 +16,10 @@ namespace TeamUtility.IO
 		public int joystick;
 		public int axis;
 		public bool invert;
+
+		public AxisConfiguration Clone()
+		{
+			return (AxisConfiguration)MemberwiseClone();
+		}
 	}
 }
