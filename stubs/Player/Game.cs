@@ -101,11 +101,15 @@ namespace Player
             {
                 if (!go.activeInHierarchy) continue;
                 Text t = go.GetComponent<Text>();
-                if (t != null && t.enabled && t.text.Length > 0) sb.AppendLine(go.name + ": " + t.text.Replace("\n", " / "));
+                Vector3 at = go.transform.position;
+                // The scripts hide panels by moving them off the canvas.
+                bool onCanvas = Mathf.Abs(at.x) < 1400 && Mathf.Abs(at.y) < 800;
+                string label = (go.transform.parent == null ? "" : go.transform.parent.name + "/") + go.name;
+                if (t != null && t.enabled && onCanvas && t.text.Length > 0) sb.AppendLine(label + ": " + t.text.Replace("\n", " / "));
                 Slider s = go.GetComponent<Slider>();
-                if (s != null) sb.AppendLine(go.name + " [slider] " + F(s.value));
+                if (s != null) sb.AppendLine(label + " [slider] " + F(s.value));
                 Toggle tg = go.GetComponent<Toggle>();
-                if (tg != null) sb.AppendLine(go.name + " [toggle] " + (tg.isOn ? "on" : "off"));
+                if (tg != null) sb.AppendLine(label + " [toggle] " + (tg.isOn ? "on" : "off"));
                 BattleController b = go.GetComponent<BattleController>();
                 if (b != null)
                 {

@@ -80,7 +80,6 @@ namespace Player
             Build.Text("Text (1)", pause.transform, "COMMAND LIST");
             Build.Text("Text (2)", pause.transform, "QUIT");
             GameObject list = Build.Image("CommandListBack", pause.transform).gameObject;
-            list.transform.localPosition = new Vector3(0, -1000, 0);
             Build.Add<CommandListScript>(list).icons = Art.Sprites("CommandIcon", 7);
             for (int row = 1; row <= 6; row++)
             {
@@ -92,6 +91,7 @@ namespace Player
                 for (int i = 1; i <= 9; i++) Build.Image("MoveIcon" + i, r);
                 for (int i = 1; i <= 3; i++) Build.Image("StarIcon" + i, r);
             }
+            list.transform.localPosition = new Vector3(0, -1000, 0);
         }
 
         // Starts the battle directly, as the select screen would leave it: a kept TeamController
