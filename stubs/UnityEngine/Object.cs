@@ -85,7 +85,7 @@ namespace UnityEngine
                 {
                     if (f.IsInitOnly && !engineType) continue;
                     if (!all && !engineType && !f.IsPublic) continue;
-                    if (!all && !engineType && f.IsNotSerialized) continue;
+                    if (!all && !engineType && (f.Attributes & FieldAttributes.NotSerialized) != 0) continue;
                     object v = f.GetValue(from);
                     if (engineType) { f.SetValue(to, Remap(v, map)); continue; }
                     if (!Serializable(f.FieldType)) continue;
@@ -108,7 +108,7 @@ namespace UnityEngine
             if (t.IsArray) return t.GetArrayRank() == 1 && Serializable(t.GetElementType());
             if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return Serializable(t.GetGenericArguments()[0]);
             if (t.Assembly == typeof(Object).Assembly && t.IsValueType) return true;
-            return t.IsSerializable && !typeof(Delegate).IsAssignableFrom(t) && !t.IsGenericType;
+            return (t.Attributes & TypeAttributes.Serializable) != 0 && !typeof(Delegate).IsAssignableFrom(t) && !t.IsGenericType;
         }
 
         static object Copy(object v, Type t, Dictionary<object, object> map)

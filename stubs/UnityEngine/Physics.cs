@@ -73,6 +73,7 @@ namespace UnityEngine
         }
 
         static Rigidbody Body(Collider c) { return c.GetComponentInParent<Rigidbody>(); }
+        static BoxCollider Solid(Rigidbody rb) { return (BoxCollider)rb.gameObject.components.Find(c => c is BoxCollider && !c.destroyed && !((BoxCollider)c).isTrigger); }
 
         internal static void Step()
         {
@@ -100,7 +101,8 @@ namespace UnityEngine
                 if (rb.useGravity) v.y -= Gravity * dt;
                 rb.transform.position = rb.transform.position + v * dt;
                 bool resting = false;
-                foreach (BoxCollider own in rb.gameObject.components.FindAll(c => c is BoxCollider && !((BoxCollider)c).isTrigger))
+                BoxCollider own = Solid(rb);
+                if (own != null)
                 {
                     foreach (BoxCollider solid in solids)
                     {
