@@ -19,7 +19,8 @@ public class LaserBeamBlaster : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
         timer += Time.deltaTime;
-        if(!spawned && timer > spawnTimer) {
+        // Stops at ProjectileScript's 40-unit bound; past it the chain would never end.
+        if(!spawned && timer > spawnTimer && Mathf.Abs(transform.position.x) < 40) {
             spawned = true;
             // The copy runs this same script and spawns its own copy one unit to the right,
             // chaining the beam until each piece dies after maxTimer.

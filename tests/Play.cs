@@ -25,6 +25,8 @@ namespace Tests
         internal Play Do(params string[] steps)
         {
             foreach (string s in steps) game.Step(s);
+            // A script's exception is logged and the game goes on, as in Unity; a test fails on it.
+            Assert.DoesNotContain("[exception]", output.ToString());
             return this;
         }
 

@@ -25,6 +25,7 @@ namespace Player
             Debug.output = s => output.WriteLine("[log] " + s);
             AudioSource.played = s => output.WriteLine("[sound] " + s.clip.name + " volume " + F(s.volume) + " pitch " + F(s.pitch));
             Engine.sceneLoaded = s => output.WriteLine("[scene] " + s);
+            Engine.exception = e => output.WriteLine("[exception] " + e.GetType().Name + ": " + e.Message + e.StackTrace);
             Assets.Register();
             Engine.RegisterScene(TitleScene, Scenes.Title);
             Engine.RegisterScene("InputEditorScene", Scenes.InputEditor);

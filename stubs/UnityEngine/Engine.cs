@@ -17,6 +17,7 @@ namespace UnityEngine
         internal static bool deferAwake;
         internal static int frameCount;
         internal static Action<string> sceneLoaded = delegate { };
+        internal static Action<Exception> exception = e => Console.WriteLine("[exception] " + e);
 
         internal static void Register(GameObject go) { objects.Add(go); }
         internal static List<GameObject> SceneObjects() { return new List<GameObject>(objects); }
@@ -81,8 +82,9 @@ namespace UnityEngine
         {
             MethodInfo m = FindMessage(c.GetType(), message);
             if (m == null) return;
+            // Like Unity, an exception in a script is logged and the frame goes on.
             try { m.Invoke(c, m.GetParameters().Length == 0 ? null : args); }
-            catch (TargetInvocationException e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
+            catch (TargetInvocationException e) { exception(e.InnerException); }
         }
 
         internal static void Awake(Component c)
