@@ -114,12 +114,12 @@ namespace Tests
         [Fact]
         public void AHitDamagesButHoldingBackBlocks()
         {
-            Play p = Close(Play.ToBattle(Mizuki, Cahe), 4.5f).Do("U 8", "wait 5");
+            Play p = Close(Play.ToBattle(Mizuki, Cahe), 1.5f).Do("U 8", "wait 5");
             Assert.Contains("action HitSmall health 59657/60000", Line(p, "fighter CaheWuwa"));
             Assert.Contains("HealthText: 59657/60000", p.Screen());
             Assert.Matches(@"\[sound\] hit\d+ volume 0.50", p.output.ToString());
 
-            p = Close(Play.ToBattle(Mizuki, Cahe), 4.5f).Do("U RightArrow 8");
+            p = Close(Play.ToBattle(Mizuki, Cahe), 1.5f).Do("U RightArrow 8");
             Assert.Contains("action Block health 60000/60000 energy 59700/60000", Line(p, "fighter CaheWuwa"));
             Assert.Contains("[sound] block1", p.output.ToString());
         }
@@ -127,7 +127,7 @@ namespace Tests
         [Fact]
         public void AMultiHitSpecialCountsACombo()
         {
-            Play p = Close(Play.ToBattle(Mizuki, Cahe), 6.5f).Do("U L 8", "wait 20");
+            Play p = Close(Play.ToBattle(Mizuki, Cahe), 3.5f).Do("U L 8", "wait 20");
             Assert.Equal("WindRush", F(true).getCurrentAction().getActionName());
             Assert.Equal(4, BattleController.comboCount[0]);
             Assert.Contains("ComboCounter: 4 HITS!", p.Screen());
@@ -173,7 +173,7 @@ namespace Tests
         [InlineData(false)]
         public void PhysicalClashHitsTheSideThatMashedLess(bool p1Mashes)
         {
-            Play p = Close(Play.ToBattle(Cahe, Cahe), 13).Do("D O LeftArrow Keypad6 8", "wait 12");
+            Play p = Close(Play.ToBattle(Cahe, Cahe), 10).Do("D O LeftArrow Keypad6 8", "wait 12");
             Assert.Equal("PhysicalClash", F(true).getCurrentAction().getActionName());
             Assert.Equal("PhysicalClash", F(false).getCurrentAction().getActionName());
             Assert.Contains("ClashText: CLASH!", p.Screen());
@@ -190,7 +190,7 @@ namespace Tests
         [Fact]
         public void GrabsThrowAndIceArrowsFreeze()
         {
-            Play p = Close(Play.ToBattle(Mizuki, Cahe), 4.5f).Do("S U 8", "wait 10");
+            Play p = Close(Play.ToBattle(Mizuki, Cahe), 1.5f).Do("S U 8", "wait 10");
             Assert.Equal("Grabbed", F(false).getCurrentAction().getActionName());
             p.Do("wait 60");
             Assert.Equal("Idle", F(true).getCurrentAction().getActionName());
@@ -226,7 +226,7 @@ namespace Tests
         {
             Play p = Play.ToBattle(new[] { "MizukiSato", "CaheWuwa", "PejibaVa" }, Pejiba).Do("wait 310", "E 8");
             Assert.Equal("Idle", F(true).getCurrentAction().getActionName());
-            p.Do("wait 300", "E 8", "wait 60");
+            p.Do("wait 300", "E 8", "wait 20");
             Assert.Equal("CaheWuwa", F(true).charName);
             Assert.Equal("Fall", F(true).getCurrentAction().getActionName());
             Assert.Equal(new[] { "CaheWuwa", "PejibaVa", "MizukiSato" }, Names(Team().getTeam(true)));
@@ -249,8 +249,9 @@ namespace Tests
             p.Do("wait 60");
             Assert.Equal("CaheWuwa", F(false).charName);
             Assert.True(CameraController.currentCam.p2focus.enabled);
-            Assert.Contains("P2 at (10.00, 20.00) facing left action Fall", Line(p, "fighter CaheWuwa"));
-            p.Do("wait 200");
+            // Dropped in from 20 up; this is its first frame of falling.
+            Assert.Contains("P2 at (10.00, 19.99) facing left action Fall", Line(p, "fighter CaheWuwa"));
+            p.Do("wait 100");
             Assert.Contains("P2 at (10.00, 0.00) facing left action Idle health 30000/30000", Line(p, "fighter CaheWuwa"));
 
             F(false).health = 0;
@@ -267,10 +268,14 @@ namespace Tests
         [Fact]
         public void TheComputerSidePlaysByItself()
         {
-            Play p = Play.ToBattle(Mizuki, Pejiba, false).Do("wait 900");
+            // The computer side walks in while the human side, with no input, stays put; later
+            // it hits the idle side 1 and spends energy.
+            Play p = Play.ToBattle(Mizuki, Pejiba, false).Do("wait 400");
             Assert.Contains("fighter MizukiSato P1 at (-10.00, 0.00) facing right action Idle", p.Screen());
             Assert.DoesNotContain("P2 at (10.00, 0.00)", p.Screen());
+            p.Do("wait 500");
             Assert.True(F(false).energy < F(false).maxEnergy);
+            Assert.True(F(true).health < F(true).maxHealth);
         }
 
         [Fact]

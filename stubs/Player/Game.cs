@@ -26,6 +26,9 @@ namespace Player
             AudioSource.played = s => output.WriteLine("[sound] " + s.clip.name + " volume " + F(s.volume) + " pitch " + F(s.pitch));
             Engine.sceneLoaded = s => output.WriteLine("[scene] " + s);
             Engine.exception = e => output.WriteLine("[exception] " + e.GetType().Name + ": " + e.Message + e.StackTrace);
+            // The project's physics setting: the game's jumps (30 up) and projectiles (the dividing
+            // wave must turn down below the 40-unit projectile bound) need more than Unity's default.
+            Physics.Gravity = 50;
             Assets.Register();
             Engine.RegisterScene(TitleScene, Scenes.Title);
             Engine.RegisterScene("InputEditorScene", Scenes.InputEditor);
@@ -93,7 +96,7 @@ namespace Player
             output.WriteLine("[click] no button named " + name);
         }
 
-        // The screen as text: the scene, visible texts, sliders, toggles and fighters.
+        // The screen as text: the scene, visible texts, images by parent, sliders, toggles and fighters.
         internal string Screen()
         {
             StringBuilder sb = new StringBuilder();
@@ -107,6 +110,13 @@ namespace Player
                 bool onCanvas = Mathf.Abs(at.x) < 1400 && Mathf.Abs(at.y) < 800;
                 string label = (go.transform.parent == null ? "" : go.transform.parent.name + "/") + go.name;
                 if (t != null && t.enabled && onCanvas && t.text.Length > 0) sb.AppendLine(label + ": " + t.text.Replace("\n", " / "));
+                StringBuilder images = new StringBuilder();
+                foreach (Transform child in go.transform)
+                {
+                    Image i = child.GetComponent<Image>();
+                    if (i != null && i.enabled && i.sprite != null && child.gameObject.activeInHierarchy && onCanvas) images.Append(" " + child.name + "=" + i.sprite.name + (child.localRotation.z == 0 ? "" : "@" + F(child.localRotation.eulerAngles.z)));
+                }
+                if (images.Length > 0) sb.AppendLine(label + " [images]" + images);
                 Slider s = go.GetComponent<Slider>();
                 if (s != null) sb.AppendLine(label + " [slider] " + F(s.value));
                 Toggle tg = go.GetComponent<Toggle>();

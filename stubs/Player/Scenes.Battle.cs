@@ -80,7 +80,7 @@ namespace Player
             Build.Text("Text (1)", pause.transform, "COMMAND LIST");
             Build.Text("Text (2)", pause.transform, "QUIT");
             GameObject list = Build.Image("CommandListBack", pause.transform).gameObject;
-            Build.Add<CommandListScript>(list).icons = Art.Sprites("CommandIcon", 7);
+            Build.Add<CommandListScript>(list).icons = System.Array.ConvertAll(new[] { "Forward", "LP", "LK", "MP", "MK", "HP", "HK" }, Art.Sprite);
             for (int row = 1; row <= 6; row++)
             {
                 Transform r = Build.Ui("MoveUI" + row, list.transform).transform;

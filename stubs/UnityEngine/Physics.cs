@@ -40,7 +40,9 @@ namespace UnityEngine
 
     internal static class Physics
     {
-        const float Gravity = 9.81f, Friction = 0.6f, ContactSlop = 0.02f;
+        const float Friction = 0.6f, ContactSlop = 0.02f;
+        // Unity's default; a project's settings may change it.
+        internal static float Gravity = 9.81f;
         static HashSet<Tuple<Collider, Collider>> triggerPairs = new HashSet<Tuple<Collider, Collider>>();
         static Dictionary<Tuple<Rigidbody, Collider>, Vector3> contacts = new Dictionary<Tuple<Rigidbody, Collider>, Vector3>();
 
