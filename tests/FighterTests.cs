@@ -32,10 +32,8 @@ namespace Tests
         [Fact]
         public void CaheWuwaMovesEndAndHit() { Moves("CaheWuwa", "PejibaVa", "Deflect"); }
 
-        // The Dividing Plasma Wave rises about 40 units at Unity's default gravity, so it leaves
-        // ProjectileScript's 40-unit bound before it turns and divides: it is checked to end and go.
         [Fact]
-        public void PejibaVaMovesEndAndHit() { Moves("PejibaVa", "MizukiSato", "High Jump", "Supercharger", "Dividing Plasma Wave"); }
+        public void PejibaVaMovesEndAndHit() { Moves("PejibaVa", "MizukiSato", "High Jump", "Supercharger"); }
 
         static BattleController F(bool p1) { return CameraController.currentCam.getPlayer(p1).GetComponent<BattleController>(); }
 

@@ -114,7 +114,8 @@ namespace Player
                 foreach (Transform child in go.transform)
                 {
                     Image i = child.GetComponent<Image>();
-                    if (i != null && i.enabled && i.sprite != null && child.gameObject.activeInHierarchy && onCanvas) images.Append(" " + child.name + "=" + i.sprite.name + (child.localRotation.z == 0 ? "" : "@" + F(child.localRotation.eulerAngles.z)));
+                    if (i != null && i.enabled && i.sprite != null && child.gameObject.activeInHierarchy && onCanvas) images.Append(" " + child.name + "=" + i.sprite.name + (child.localRotation.z == 0 ? "" : "@" + F(child.localRotation.eulerAngles.z))
+                            + (go.GetComponent<Canvas>() == null ? "" : "(" + child.localPosition.x.ToString("0") + "," + child.localPosition.y.ToString("0") + ")"));
                 }
                 if (images.Length > 0) sb.AppendLine(label + " [images]" + images);
                 Slider s = go.GetComponent<Slider>();
