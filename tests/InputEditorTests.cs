@@ -5,6 +5,11 @@ namespace Tests
 {
     public class InputEditorTests
     {
+        static UnityEngine.GameObject Find(string name)
+        {
+            return System.Array.Find(UnityEngine.Object.FindObjectsOfType<UnityEngine.Transform>(), t => t.name == name).gameObject;
+        }
+
         [Fact]
         public void ARebindChangesTheLabelAndTheAxisRead()
         {
@@ -15,6 +20,8 @@ namespace Tests
             Assert.DoesNotContain("SelectPanelText", p.Screen());
             p.Do("X");
             Assert.Equal(1, InputManager.GetAxis("LightPunch_1", PlayerID.One));
+            Assert.Equal(UnityEngine.Color.cyan, Find("LightPunch_1 Light").GetComponent<UnityEngine.UI.Image>().color);
+            Assert.Equal(new UnityEngine.Color(0, 0.75f, 1, 1), Find("LightPunch_1 Key").GetComponent<UnityEngine.UI.Button>().colors.normalColor);
             p.Do("U");
             Assert.Equal(0, InputManager.GetAxis("LightPunch_1", PlayerID.One));
         }
