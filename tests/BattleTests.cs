@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -71,6 +72,20 @@ namespace Tests
             Assert.Contains("fighter PejibaVa P2 at (10.00, 0.00) facing left action Idle health 60000/60000", p.Screen());
             Assert.Equal(2, Team().getTeam(true).Count);
             Assert.NotNull(Team().getTeam(true)[1]);
+        }
+
+        [Fact]
+        public void RandomSlotsGetCostumesNoOtherCopyOfTheFighterWears()
+        {
+            string[] five = { "", "", "", "", "" };
+            Play.ToBattle(five, five, seed: 7).Do("wait 2");
+            TeamController t = Team();
+            HashSet<string> worn = new HashSet<string>();
+            for (int i = 0; i < 5; i++)
+            {
+                Assert.True(worn.Add(t.getTeam(true)[i].name + t.costumes1[i]));
+                Assert.True(worn.Add(t.getTeam(false)[i].name + t.costumes2[i]));
+            }
         }
 
         [Fact]
