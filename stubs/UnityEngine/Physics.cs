@@ -93,7 +93,10 @@ namespace UnityEngine
                     if (c is Rigidbody) bodies.Add((Rigidbody)c);
                 }
             }
-            List<BoxCollider> solids = colliders.FindAll(c => !c.isTrigger && Body(c) == null);
+            Rigidbody[] attached = colliders.ConvertAll(Body).ToArray();
+            List<BoxCollider> solids = new List<BoxCollider>();
+            for (int i = 0; i < colliders.Count; i++) if (!colliders[i].isTrigger && attached[i] == null) solids.Add(colliders[i]);
+            List<Box> solidBoxes = solids.ConvertAll(WorldBox);
 
             Dictionary<Tuple<Rigidbody, Collider>, Vector3> now = new Dictionary<Tuple<Rigidbody, Collider>, Vector3>();
             foreach (Rigidbody rb in bodies)
@@ -106,9 +109,10 @@ namespace UnityEngine
                 BoxCollider own = Solid(rb);
                 if (own != null)
                 {
-                    foreach (BoxCollider solid in solids)
+                    for (int k = 0; k < solids.Count; k++)
                     {
-                        Box a = WorldBox(own), b = WorldBox(solid);
+                        BoxCollider solid = solids[k];
+                        Box a = WorldBox(own), b = solidBoxes[k];
                         if (!a.Overlaps(b, ContactSlop)) continue;
                         now[Tuple.Create(rb, (Collider)solid)] = a.Center(b);
                         if (!a.Overlaps(b, 0)) continue;
@@ -153,7 +157,7 @@ namespace UnityEngine
                 {
                     BoxCollider a = colliders[i], b = colliders[j];
                     if (!a.isTrigger && !b.isTrigger) continue;
-                    Rigidbody ra = Body(a), rbb = Body(b);
+                    Rigidbody ra = attached[i], rbb = attached[j];
                     if ((ra == null && rbb == null) || (ra != null && ra == rbb)) continue;
                     if (!WorldBox(a).Overlaps(WorldBox(b), 0)) continue;
                     Tuple<Collider, Collider> key = Tuple.Create((Collider)a, (Collider)b);
