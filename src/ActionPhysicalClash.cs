@@ -64,6 +64,7 @@ public class ActionPhysicalClash : ActionModifier{
 				canPressButtons1 [key] = true;
 			} else if (canPressButtons1 [key]) {
                 count1 += 1f * BattleController.getMult(CameraController.currentCam.player1.GetComponent<BattleController>().clash);
+				canPressButtons1 [key] = false;
 			}
 		}
 		keys = new List<string> ();
@@ -73,6 +74,7 @@ public class ActionPhysicalClash : ActionModifier{
 				canPressButtons2 [key] = true;
 			} else if (canPressButtons2 [key]) {
                 count2 += 1f * BattleController.getMult(CameraController.currentCam.player2.GetComponent<BattleController>().clash);
+				canPressButtons2 [key] = false;
 			}
 		}
 

@@ -182,7 +182,8 @@ namespace Tests
             return Color.black;
         }
 
-        // Both Cahe Wuwas dash in with ForwardHP, which can clash; the side that mashes more wins.
+        // Both Cahe Wuwas dash in with ForwardHP, which can clash; the side that mashes more wins,
+        // and a button held through the clash counts once.
         [Theory]
         [InlineData(true)]
         [InlineData(false)]
@@ -193,7 +194,8 @@ namespace Tests
             Assert.Equal("PhysicalClash", F(false).getCurrentAction().getActionName());
             Assert.Contains("ClashText: CLASH!", p.Screen());
             int before = p1Mashes ? F(false).health : F(true).health;
-            for (int i = 0; i < 30; i++) p.Do((p1Mashes ? "U" : "Keypad4") + " 2", "wait 2");
+            string held = p1Mashes ? "Keypad4" : "U";
+            for (int i = 0; i < 30; i++) p.Do((p1Mashes ? "U " : "Keypad4 ") + held + " 2", held + " 2");
             p.Do("wait 20");
             BattleController loser = F(!p1Mashes), winner = F(p1Mashes);
             Assert.InRange(before - loser.health, 5000, 9000);
