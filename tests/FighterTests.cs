@@ -35,6 +35,20 @@ namespace Tests
         [Fact]
         public void PejibaVaMovesEndAndHit() { Moves("PejibaVa", "MizukiSato", "High Jump", "Supercharger"); }
 
+        // The Knockoff Cannon aimed up and forward passes over a fighter 7 units ahead; aimed
+        // straight it hits her.
+        [Theory]
+        [InlineData("W D", false)]
+        [InlineData("D", true)]
+        public void AimedKnockoffCannonHitsOnlyAlongItsLine(string aim, bool hits)
+        {
+            Play p = Play.ToBattle(new[] { "PejibaVa" }, new[] { "MizukiSato" }).Do("wait 310");
+            F(true).transform.position = new Vector3(-3.75f, 0, F(true).transform.position.z);
+            F(false).transform.position = new Vector3(3.09f, 0, F(false).transform.position.z);
+            p.Do("wait 2", "K L 8", aim + " 60", "wait 60");
+            Assert.Equal(hits, F(false).health < F(false).maxHealth);
+        }
+
         static BattleController F(bool p1) { return CameraController.currentCam.getPlayer(p1).GetComponent<BattleController>(); }
 
         // Everything the moves spawn: projectiles, shadows, sparks and effects.

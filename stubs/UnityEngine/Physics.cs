@@ -1,5 +1,6 @@
-// Stand-in for Unity's physics: rigidbodies with gravity, axis-aligned box colliders in world space,
-// push-out from solid colliders with friction, collision and trigger messages. One step a frame.
+// Stand-in for Unity's physics: rigidbodies with gravity, box colliders in world space (triggers overlap
+// by their turned shapes), push-out from solid colliders by their bounds with friction, collision and
+// trigger messages. One step a frame.
 using System;
 using System.Collections.Generic;
 
@@ -61,17 +62,45 @@ namespace UnityEngine
             }
         }
 
-        internal static Box WorldBox(BoxCollider c)
+        // The eight corners in world space: bit 1 of the index picks the box's +x side, bit 2 +y, bit 4 +z.
+        static Vector3[] Corners(BoxCollider c)
         {
             Vector3 h = c.size / 2;
-            Box b = new Box { min = new Vector3(float.MaxValue, float.MaxValue, float.MaxValue), max = new Vector3(float.MinValue, float.MinValue, float.MinValue) };
+            Vector3[] corners = new Vector3[8];
             for (int i = 0; i < 8; i++)
+                corners[i] = c.transform.TransformPoint(c.center + new Vector3((i & 1) == 0 ? -h.x : h.x, (i & 2) == 0 ? -h.y : h.y, (i & 4) == 0 ? -h.z : h.z));
+            return corners;
+        }
+
+        internal static Box WorldBox(BoxCollider c) { return Bounds(Corners(c)); }
+
+        static Box Bounds(Vector3[] corners)
+        {
+            Box b = new Box { min = new Vector3(float.MaxValue, float.MaxValue, float.MaxValue), max = new Vector3(float.MinValue, float.MinValue, float.MinValue) };
+            foreach (Vector3 p in corners)
             {
-                Vector3 p = c.transform.TransformPoint(c.center + new Vector3((i & 1) == 0 ? -h.x : h.x, (i & 2) == 0 ? -h.y : h.y, (i & 4) == 0 ? -h.z : h.z));
                 b.min = new Vector3(Math.Min(b.min.x, p.x), Math.Min(b.min.y, p.y), Math.Min(b.min.z, p.z));
                 b.max = new Vector3(Math.Max(b.max.x, p.x), Math.Max(b.max.y, p.y), Math.Max(b.max.z, p.z));
             }
             return b;
+        }
+
+        // Two boxes overlap by their turned shapes: their bounds (which hold the z extent), then each
+        // box's own x and y axes in the x-y plane, where the game turns its objects, as separating axes.
+        static bool Touch(Vector3[] a, Vector3[] b)
+        {
+            if (!Bounds(a).Overlaps(Bounds(b), 0)) return false;
+            foreach (Vector3[] box in new[] { a, b })
+                for (int side = 1; side <= 2; side++)
+                {
+                    float x = box[side].x - box[0].x, y = box[side].y - box[0].y;
+                    if (x == 0 && y == 0) continue;
+                    float aMin = float.MaxValue, aMax = float.MinValue, bMin = float.MaxValue, bMax = float.MinValue;
+                    foreach (Vector3 p in a) { aMin = Math.Min(aMin, p.x * x + p.y * y); aMax = Math.Max(aMax, p.x * x + p.y * y); }
+                    foreach (Vector3 p in b) { bMin = Math.Min(bMin, p.x * x + p.y * y); bMax = Math.Max(bMax, p.x * x + p.y * y); }
+                    if (aMax <= bMin || bMax <= aMin) return false;
+                }
+            return true;
         }
 
         static Rigidbody Body(Collider c) { return c.GetComponentInParent<Rigidbody>(); }
@@ -159,7 +188,7 @@ namespace UnityEngine
                     if (!a.isTrigger && !b.isTrigger) continue;
                     Rigidbody ra = attached[i], rbb = attached[j];
                     if ((ra == null && rbb == null) || (ra != null && ra == rbb)) continue;
-                    if (!WorldBox(a).Overlaps(WorldBox(b), 0)) continue;
+                    if (!Touch(Corners(a), Corners(b))) continue;
                     Tuple<Collider, Collider> key = Tuple.Create((Collider)a, (Collider)b);
                     touching.Add(key);
                     if (triggerPairs.Contains(key)) continue;
