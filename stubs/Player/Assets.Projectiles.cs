@@ -29,7 +29,11 @@ namespace Player
             c.effects = effect;
             c.plasmaBall = plasmaBall;
             c.heartSlash = heartSlash;
-            c.shadowPillar = Build.Prefab("ShadowPillar", go => go.AddComponent<ShadowScript>().scalar = 1);
+            c.shadowPillar = Build.Prefab("ShadowPillar", go =>
+            {
+                go.AddComponent<ShadowScript>().scalar = 1;
+                Look(go);
+            });
             // The code sets only the hitbox's side on these three; their ProjectileScript only
             // removes them, so they have no collider of their own to clash with.
             c.fireball = Shot("Fireball", false, Vector3.one * 4, 300, 15, 5, 0.6f, go => Body(go, false));
@@ -47,6 +51,7 @@ namespace Player
             c.electric = Build.Prefab("Electric", go =>
             {
                 go.AddComponent<ElectricShockScript>();
+                Look(go);
                 Hitbox(go, Vector3.one * 1.5f, 60, 5, 2, 0.3f);
             });
             c.knockoffCannon = Shot("MizukiKnockoffCannon", true, new Vector3(30, 2.5f, 2.5f), 3000, 30, 15, 1.5f, go =>
@@ -158,8 +163,15 @@ namespace Player
         {
             go.layer = LayerMask.NameToLayer("Projectiles");
             go.AddComponent<ProjectileScript>();
+            Look(go);
             Weigh(go, 50, true);
             if (clashes) Build.Box(go, Vector3.zero, size, true);
+        }
+
+        // Blank placeholder art: a plain white material named after the prefab.
+        static void Look(GameObject go)
+        {
+            go.AddComponent<MeshRenderer>().material = Art.Material(go.name, Color.white);
         }
 
         static void Weigh(GameObject go, int weight, bool destroyOnContact)

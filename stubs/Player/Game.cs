@@ -39,6 +39,14 @@ namespace Player
 
         static string F(float f) { return f.ToString("0.00", CultureInfo.InvariantCulture); }
 
+        static string Deg(float f) { return F((float)Math.Round(f, 2) + 0f); }
+        static bool White(Color c) { return c.r >= 1 && c.g >= 1 && c.b >= 1; }
+        static string Hex(Color c) { return "#" + Byte(c.r) + Byte(c.g) + Byte(c.b); }
+        static string Byte(float f) { return ((int)Math.Round(Math.Max(0, Math.Min(1, f)) * 255)).ToString("X2"); }
+        static string Tint(Color c) { return White(c) ? "" : Hex(c); }
+        // The scripts hide panels by moving them off the canvas.
+        static bool OnCanvas(Vector3 at) { return Mathf.Abs(at.x) < 1400 && Mathf.Abs(at.y) < 800; }
+
         // Runs one frame with the given keys held and raw axes set.
         internal void Frame(IEnumerable<KeyCode> keys, IDictionary<string, float> axes)
         {
@@ -96,7 +104,8 @@ namespace Player
             output.WriteLine("[click] no button named " + name);
         }
 
-        // The screen as text: the scene, visible texts, images by parent, sliders, toggles and fighters.
+        // The screen as text: the scene, visible texts, images by parent, button tints, sliders, toggles,
+        // renderers and fighters, with colours where they aren't white.
         internal string Screen()
         {
             StringBuilder sb = new StringBuilder();
@@ -105,23 +114,38 @@ namespace Player
             {
                 if (!go.activeInHierarchy) continue;
                 Text t = go.GetComponent<Text>();
-                Vector3 at = go.transform.position;
-                // The scripts hide panels by moving them off the canvas.
-                bool onCanvas = Mathf.Abs(at.x) < 1400 && Mathf.Abs(at.y) < 800;
+                bool onCanvas = OnCanvas(go.transform.position);
                 string label = (go.transform.parent == null ? "" : go.transform.parent.name + "/") + go.name;
-                if (t != null && t.enabled && onCanvas && t.text.Length > 0) sb.AppendLine(label + ": " + t.text.Replace("\n", " / "));
+                if (t != null && t.enabled && onCanvas && t.text.Length > 0) sb.AppendLine(label + ": " + t.text.Replace("\n", " / ") + (White(t.color) ? "" : " " + Hex(t.color)));
                 StringBuilder images = new StringBuilder();
                 foreach (Transform child in go.transform)
                 {
                     Image i = child.GetComponent<Image>();
-                    if (i != null && i.enabled && i.sprite != null && child.gameObject.activeInHierarchy && onCanvas) images.Append(" " + child.name + "=" + i.sprite.name + (child.localRotation.z == 0 ? "" : "@" + F(child.localRotation.eulerAngles.z))
-                            + (go.GetComponent<Canvas>() == null ? "" : "(" + child.localPosition.x.ToString("0") + "," + child.localPosition.y.ToString("0") + ")"));
+                    if (i != null && i.enabled && i.sprite != null && child.gameObject.activeInHierarchy && OnCanvas(child.position)) images.Append(" " + child.name + "=" + i.sprite.name + (child.localRotation.z == 0 ? "" : "@" + F(child.localRotation.eulerAngles.z))
+                            + (go.GetComponent<Canvas>() == null ? "" : "(" + child.localPosition.x.ToString("0") + "," + child.localPosition.y.ToString("0") + ")")
+                            + Tint(i.color) + (child.localScale.x == 1 ? "" : "*" + F(child.localScale.x)));
                 }
                 if (images.Length > 0) sb.AppendLine(label + " [images]" + images);
+                // A button shows its disabled tint where the scene made it not interactable, else its normal one.
+                Button bt = go.GetComponent<Button>();
+                Color shown = bt == null ? Color.white : White(bt.colors.disabledColor) ? bt.colors.normalColor : bt.colors.disabledColor;
+                if (onCanvas && !White(shown)) sb.AppendLine(label + " [button] " + Hex(shown));
                 Slider s = go.GetComponent<Slider>();
                 if (s != null) sb.AppendLine(label + " [slider] " + F(s.value));
                 Toggle tg = go.GetComponent<Toggle>();
                 if (tg != null) sb.AppendLine(label + " [toggle] " + (tg.isOn ? "on" : "off"));
+                foreach (Component c in go.components)
+                {
+                    Renderer r = c as Renderer;
+                    if (r == null || r.destroyed || !r.enabled) continue;
+                    Quaternion q = go.transform.rotation;
+                    Vector3 turn = q.eulerAngles;
+                    StringBuilder look = new StringBuilder();
+                    if (r is SpriteRenderer) look.Append(" sprite=" + (((SpriteRenderer)r).sprite == null ? "none" : ((SpriteRenderer)r).sprite.name) + " " + Hex(((SpriteRenderer)r).color));
+                    else foreach (Material m in r.shared) look.Append(" " + (m == null ? "none" : Hex(m.color)));
+                    sb.AppendLine(label + " [renderer] at (" + F(go.transform.position.x) + ", " + F(go.transform.position.y) + ")"
+                        + (q.x == 0 && q.y == 0 && q.z == 0 ? "" : " @(" + Deg(turn.x) + ", " + Deg(turn.y) + ", " + Deg(turn.z) + ")") + look);
+                }
                 BattleController b = go.GetComponent<BattleController>();
                 if (b != null)
                 {
