@@ -141,7 +141,8 @@ namespace Player
                     Quaternion q = go.transform.rotation;
                     Vector3 turn = q.eulerAngles;
                     StringBuilder look = new StringBuilder();
-                    if (r is SpriteRenderer) look.Append(" sprite=" + (((SpriteRenderer)r).sprite == null ? "none" : ((SpriteRenderer)r).sprite.name) + " " + Hex(((SpriteRenderer)r).color));
+                    SpriteRenderer sr = r as SpriteRenderer;
+                    if (sr != null) look.Append(" sprite=" + (sr.sprite == null ? "none" : sr.sprite.name) + " " + Hex(sr.color));
                     else foreach (Material m in r.shared) look.Append(" " + (m == null ? "none" : Hex(m.color)));
                     sb.AppendLine(label + " [renderer] at (" + F(go.transform.position.x) + ", " + F(go.transform.position.y) + ")"
                         + (q.x == 0 && q.y == 0 && q.z == 0 ? "" : " @(" + Deg(turn.x) + ", " + Deg(turn.y) + ", " + Deg(turn.z) + ")") + look);
