@@ -287,11 +287,14 @@ public class PauseScript : MonoBehaviour {
                     continue;
                 }
             }
-            // When both players match but cannot be paired, only player 1 gets a row on this pass
-            // and player 2's move stays for a later input.
+            // When both players match but cannot be paired, player 1 gets a row on this pass and
+            // the same input is matched again for player 2's move.
             if (move1 != null) {
                 commands.Add(new CombinedMoveCommand(move1, true));
                 player1Commands.Remove(move1);
+                if (move2 != null) {
+                    i--;
+                }
             } else if (move2 != null) {
                 commands.Add(new CombinedMoveCommand(move2, false));
                 player2Commands.Remove(move2);

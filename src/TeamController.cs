@@ -200,10 +200,10 @@ public class TeamController : MonoBehaviour {
                     energy2.Add(maxValue2);
                     ultStars2.Add(0);
                 }
+                groundLevel = FindObjectOfType<StageControl>().ground;
                 // init places the leads at x -10 and x 10, facing each other.
                 summonFirstFighter(true, true, false);
                 summonFirstFighter(false, true, false);
-                groundLevel = FindObjectOfType<StageControl>().ground;
             }
             //Update team data
             if (currentFighter1 != null && rotation1.Count > 0)

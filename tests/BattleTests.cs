@@ -60,6 +60,13 @@ namespace Tests
             Assert.True(cam.p2focus.enabled && !cam.p1focus.enabled);
             p.Do("wait 160");
             Assert.True(cam.GetComponent<Camera>().enabled && !cam.p2focus.enabled);
+
+            // The leads start on the stage's ground level.
+            Play q = Play.ToBattle(Mizuki, Pejiba);
+            Object.FindObjectOfType<StageControl>().ground = 3;
+            q.Do("wait");
+            Assert.Equal(3, F(true).transform.position.y, 1);
+            Assert.Equal(3, F(false).transform.position.y, 1);
         }
 
         // Through the select screen: Mizuki Sato and a random slot against Pejiba Va.
@@ -318,7 +325,12 @@ namespace Tests
         [Fact]
         public void PauseResumesListsMergedCommandsAndQuits()
         {
-            Play p = Play.ToBattle(Mizuki, Mizuki).Do("wait 310", "Return 2", "wait 2");
+            Play p = Play.ToBattle(Mizuki, Mizuki).Do("wait 2");
+            // Moves on one input that cannot share a row each get their own.
+            F(true).getCommands().Add(new MoveCommand("One Star", new[] { "DownLP" }, true, true, 1));
+            F(false).getCommands().Add(new MoveCommand("Two Stars", new[] { "DownLP" }, true, true, 2));
+            Assert.Contains(Object.FindObjectOfType<PauseScript>().generateCombinedMoves(), c => c.moveName2 == "Two Stars");
+            p.Do("wait 308", "Return 2", "wait 2");
             Assert.Contains("PauseHeader: PAUSED", p.Screen());
             Vector3 at = F(true).transform.position;
             p.Do("D 30");
