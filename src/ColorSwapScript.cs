@@ -394,12 +394,12 @@ public class ColorSwapScript : MonoBehaviour {
                     Material[] objMats = obj.GetComponent<MeshRenderer>().materials;
                     for (int i = 0; i < objMats.Length; i++)
                     {
-                        for (int j = 0; j < defaultColors.Length; j++)
+                        for (int j = 0; j < nextMats.Length; j++)
                         {
                             // The first switch away from the default look matches slots by exact
-                            // colour equality against defaultColors. A material whose colour
-                            // equals none of them is left alone, and if two defaults share a
-                            // colour the later index wins.
+                            // colour equality against the defaults that have a copy. A material
+                            // whose colour equals none of them is left alone, and if two defaults
+                            // share a colour the later index wins.
                             if (objMats[i].color.Equals(defaultColors[j].color))
                             {
                                 objMats[i] = nextMats[j];
@@ -414,7 +414,7 @@ public class ColorSwapScript : MonoBehaviour {
                     Material[] objMats = obj.GetComponent<SkinnedMeshRenderer>().materials;
                     for (int i = 0; i < objMats.Length; i++)
                     {
-                        for (int j = 0; j < defaultColors.Length; j++)
+                        for (int j = 0; j < nextMats.Length; j++)
                         {
                             if (objMats[i].color.Equals(defaultColors[j].color))
                             {
@@ -502,12 +502,12 @@ public class ColorSwapScript : MonoBehaviour {
                         for (int j = 0; j < currentMats.Length; j++)
                         {
                             // Going from one alternate costume to another matches on the name of
-                            // the previous copy. This only works while currentMats lines up index
-                            // for index with nextMats and defaultColors, so the Min length above
-                            // must stay the same for every costume a character uses.
+                            // the previous copy. currentMats lines up index for index with nextMats
+                            // and defaultColors; a slot the new palette does not cover goes back
+                            // to its default.
                             if (objMats[i].name.Contains(currentMats[j].name))
                             {
-                                objMats[i] = nextMats[j];
+                                objMats[i] = j < nextMats.Length ? nextMats[j] : defaultColors[j];
                             }
                         }
                     }
@@ -525,7 +525,7 @@ public class ColorSwapScript : MonoBehaviour {
                         {
                             if (objMats[i].name.Contains(currentMats[j].name))
                             {
-                                objMats[i] = nextMats[j];
+                                objMats[i] = j < nextMats.Length ? nextMats[j] : defaultColors[j];
                             }
                         }
                     }
@@ -542,7 +542,14 @@ public class ColorSwapScript : MonoBehaviour {
         
         // These two values are saved only after the whole tree has been walked, because every
         // branch above still needs the outgoing costume and its copies. A revert sets both back to
-        // null.
+        // null. The outgoing copies are no longer worn, so they are released.
+        if (currentMats != null)
+        {
+            foreach (Material mat in currentMats)
+            {
+                Destroy(mat);
+            }
+        }
         currentCostume = nextCostume;
         currentMats = nextMats;
     }

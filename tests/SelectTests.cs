@@ -87,6 +87,19 @@ namespace Tests
             p.Do("J", "wait", "A", "wait", "U", "wait", "Return", "wait", "A", "wait", "W", "wait");
             Assert.Equal(new[] { -1, -1 }, Team().costumes1);
             Assert.Contains("NameplateText: #2: ?????", p.Screen());
+
+            // An 11-colour costume on the 13-colour model leaves the last two at their defaults,
+            // whether it follows a 13-colour costume or the default look.
+            ColorSwapScript mixed = Player.Assets.ColorSwapChild("MizukiSato", new GameObject().transform).GetComponent<ColorSwapScript>();
+            mixed.replacementNames = new List<string> { "Super", "Spear Into The Unknown" };
+            mixed.setAltCostume(1);
+            mixed.setAltCostume(0);
+            Assert.Equal(new Color(1f, 0.91f, 0.54f), Colors(mixed)[0]);
+            Assert.Equal(defaults[12], Colors(mixed)[12]);
+            mixed.setAltCostume(-1);
+            mixed.setAltCostume(0);
+            Assert.Equal(new Color(1f, 0.91f, 0.54f), Colors(mixed)[0]);
+            Assert.Equal(defaults[11], Colors(mixed)[11]);
         }
 
         [Fact]
