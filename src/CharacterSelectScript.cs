@@ -202,12 +202,11 @@ public class CharacterSelectScript : MonoBehaviour {
 			mode2 = 0;
 
 			// A TeamController that already holds a team, or a second controller, means a roster
-			// was carried into this scene, so both sides start in lineup editing instead of
-			// picking.
+			// was carried into this scene, so both sides switch to lineup editing instead of
+			// picking at the end of the first frame, once the nameplates exist.
 			TeamController[] teamControllers = FindObjectsOfType<TeamController> ();
 			if (teamControllers.Length > 1 || teamControllers[0].team1.Count > 0) {
-				mode1 = 1;
-				mode2 = 1;
+				setModeTo1 = true;
 			}
 		}
 
