@@ -41,14 +41,15 @@ public class ActionGrab : ActionModifier {
                         foreach (Transform t in b.transform) {
                             q.Enqueue(t.gameObject);
                         }
+                        b = null;
                     }
                 }
 
                 //Set the parent to this bone.
                 if (b != null) {
                     otherController.transform.parent = b.transform;
+                    otherController.transform.localPosition = grabOffset;
                 }
-                otherController.transform.localPosition = grabOffset;
             }
             // The offset is reapplied every frame so the held opponent follows the bone.
             if (otherController.transform.parent != null) {

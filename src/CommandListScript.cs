@@ -187,6 +187,10 @@ public class CommandListScript : MonoBehaviour {
 			
 			this.moveNames[ind,0].text = comm.moveName1;
 			this.moveNames[ind,1].text = comm.moveName2;
+			// The "or" label joins two names; a single-player row shows "-" for the other.
+			if(!comm.moveName1.Equals("-") && !comm.moveName2.Equals("-")){
+				this.orText[ind].enabled = true;
+			}
 			// The ground or air tag appears only when a move is limited to exactly one of the two.
 			if(comm.onGround != comm.inAir){
 				this.groundAirText[ind].enabled = true;

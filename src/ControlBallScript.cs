@@ -69,6 +69,7 @@ public class ControlBallScript : MonoBehaviour {
 		// The ball ends as soon as its owner leaves the ControlBall action.
 		if(b == null || !b.getCurrentAction().getActionName().Equals("ControlBall")){
 			Destroy(this.gameObject);
+			return;
 		}
 		
 		// Speed is divided by current scale so a grown ball moves slower, e.g. double size means

@@ -93,11 +93,11 @@ public class MyInput : MonoBehaviour
                         SetButton(axisToCheckFor, KeyCode.None);
                         axisToCheckFor = string.Empty;
                     }
-                    else //not implemented Joystick unbinding
+                    else //Joystick unbinding
                     {
-                        // The joystick branch also clears the keyboard-style binding through
-                        // SetButton, exactly as the keyboard branch does.
-                        SetButton(axisToCheckFor, KeyCode.None);
+                        // The joystick button sits in positive; SetButton would clear a player 1
+                        // keyboard binding instead, as KeyCode.None is no joystick key.
+                        GetAxis(axisToCheckFor, false).positive = KeyCode.None;
                         axisToCheckFor = string.Empty;
                     }
                 }
