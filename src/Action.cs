@@ -132,8 +132,8 @@ public class Action {
         if (sectionPercent == 0 || sectionTime == 0) {
             anim.speed = 1;
         } else {
-            float percent = clipLength * sectionPercent;
-            anim.speed = percent / sectionTime;
+            float sectionClipTime = clipLength * sectionPercent;
+            anim.speed = sectionClipTime / sectionTime;
         }
     }
 

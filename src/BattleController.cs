@@ -291,11 +291,11 @@ public abstract class BattleController : MonoBehaviour {
 			}
 			// Any other computer button is held on roughly a quarter of calls; a -1 counts as not
 			// pressed, since buttons are tested with > 0.
-			float other_direction = UnityEngine.Random.Range (-1f, 1f);
-			if(other_direction < -0.5f) {
+			float roll = UnityEngine.Random.Range (-1f, 1f);
+			if(roll < -0.5f) {
 				return -1;
 			}
-			if(other_direction > 0.5f) {
+			if(roll > 0.5f) {
 				return 1;
 			}
 			return 0;
@@ -1095,7 +1095,7 @@ public abstract class BattleController : MonoBehaviour {
 				// The damage does not deal if the character is blocking
 			}
 		}
-		float other = 0;
+		float comboHits = 0;
 		if(playerNum) {
 			comboCount[1]++;
 		} else {
@@ -1108,13 +1108,13 @@ public abstract class BattleController : MonoBehaviour {
 		if(hitObj.action.getEntity() != null) {
 			// The attacker's own hit count sits in the slot for the defender's side, so player 1
 			// attacking reads comboCount[0], which player 2 increments when hit.
-			other = comboCount[hitObj.action.getEntity().GetComponent<BattleController>().playerNum ? 0 : 1];
+			comboHits = comboCount[hitObj.action.getEntity().GetComponent<BattleController>().playerNum ? 0 : 1];
 		}
 		if(!hitObj.dontChargeUlt && hitObj.action.getEntity() != null) {
 			// Charge example: damage 48 on the third hit of a combo gives 48 * 3^1.25 (≈ 3.95) *
 			// 0.0005 ≈ 0.095 charge before getMult and generalUltChargeSpeed. On a first hit the
 			// combo term is 1, and with no prior count it is 0, so no charge is given.
-			hitObj.action.getEntity().GetComponent<BattleController>().chargeUlt(Mathf.Pow(damage, ultChargeDamageInfluence) * Mathf.Pow(other, ultChargeComboInfluence) * 0.0005f);
+			hitObj.action.getEntity().GetComponent<BattleController>().chargeUlt(Mathf.Pow(damage, ultChargeDamageInfluence) * Mathf.Pow(comboHits, ultChargeComboInfluence) * 0.0005f);
 			// Increasing both ultChargeDamageInfluence and ultChargeComboInfluence will charge ult more often
 		}
 		health -= damage;

@@ -8,22 +8,22 @@ public class BattleStartCameras : MonoBehaviour {
 
     float timer;
     TeamController teamControl;
-    bool playerAt;
+    bool waitingForFighter;
 	// Use this for initialization
 	void Start () {
         teamControl = FindObjectOfType<TeamController>();
-        playerAt = true;	
+        waitingForFighter = true;	
 	}
 	
 	// Update is called once per frame
 	void Update () {
         if ((teamControl.getCurrentFighter(true) != null))
         {
-            if (playerAt)
+            if (waitingForFighter)
             {
                 CameraController.swapCameras(1, 2.5f);
                 timer = 2.5f;
-                playerAt = false;
+                waitingForFighter = false;
             }
             else if (timer < 0)
             {

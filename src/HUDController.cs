@@ -137,8 +137,8 @@ public class HUDController : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-        Color unlit = new Color(1, .1f, .7f, 1);
-        Color lit = new Color(0.18f, 0.42f, 1, 1);
+        Color fullStarColor = new Color(1, .1f, .7f, 1);
+        Color chargingStarColor = new Color(0.18f, 0.42f, 1, 1);
         Color[] healthColors = new Color[] { new Color(0, 0, 0, 1), new Color(0.6f, 0, 0, 1), new Color(.7f, .58f, 0, 1), new Color(0, 0.8f, 0), new Color(0, 0.67f, 0.9f, 1), new Color(0.33f, 0, 1, 1) };
 
         if (teamControl == null) {
@@ -203,7 +203,7 @@ public class HUDController : MonoBehaviour {
                 // Fighter i's ult star count lights the first that many stars; the front slot 0 is
                 // overwritten below.
                 if (teamControl.getUltStars(team)[i] >= j + 1) {
-                    ultStars[i][j].color = unlit;
+                    ultStars[i][j].color = fullStarColor;
                 } else {
                     ultStars[i][j].color = Color.black;
                 }
@@ -231,9 +231,9 @@ public class HUDController : MonoBehaviour {
                 float percentage = (currentBattleControl.getUltCharge() - 100 * i) / 100;
                 if (percentage >= 1) {
                     percentage = 1;
-                    ultStars[0][i].color = unlit;
+                    ultStars[0][i].color = fullStarColor;
                 } else {
-                    ultStars[0][i].color = lit;
+                    ultStars[0][i].color = chargingStarColor;
                 }
                 if (percentage < 0) { percentage = 0; }
                 ultStars[0][i].GetComponent<RectTransform>().localScale = Vector3.one * percentage;

@@ -941,9 +941,9 @@ public class MizukiSatoController : BattleController {
                     obj.GetComponentInChildren<HitboxScript>().stunTime = powerLevel * .75f * 2;
                     obj.GetComponentInChildren<HitboxScript>().playerNum = getController().playerNum;
                     obj.GetComponentInChildren<HitboxScript>().action = action;
-                    List<HitboxModifier> list3 = new List<HitboxModifier>();
-                    list3.Add(new HitboxSounds("hit8", "block1", false, 1.0f));
-                    obj.GetComponentInChildren<HitboxScript>().setModifiers(list3);
+                    List<HitboxModifier> hitboxMods = new List<HitboxModifier>();
+                    hitboxMods.Add(new HitboxSounds("hit8", "block1", false, 1.0f));
+                    obj.GetComponentInChildren<HitboxScript>().setModifiers(hitboxMods);
                     Destroy(effectCircleOuter);
                     Destroy(effectCircleInner);
                 }
@@ -1289,9 +1289,9 @@ public class MizukiSatoController : BattleController {
                 obj.GetComponentInChildren<HitboxScript>().damage = (int)(obj.GetComponentInChildren<HitboxScript>().damage * getMult(getController().special));
                 obj.GetComponentInChildren<HitboxScript>().playerNum = getController().playerNum;
                 obj.GetComponentInChildren<HitboxScript>().action = action;
-                List<HitboxModifier> list3 = new List<HitboxModifier>();
-                list3.Add(new HitboxSounds("hit7", "block1", false, 1.0f));
-                obj.GetComponentInChildren<HitboxScript>().setModifiers(list3);
+                List<HitboxModifier> hitboxMods = new List<HitboxModifier>();
+                hitboxMods.Add(new HitboxSounds("hit7", "block1", false, 1.0f));
+                obj.GetComponentInChildren<HitboxScript>().setModifiers(hitboxMods);
             }
             return false;
         }
@@ -1384,9 +1384,9 @@ public class MizukiSatoController : BattleController {
                     obj.GetComponentInChildren<HitboxScript>().damage = (int)(getMult(getController().special) * obj.GetComponentInChildren<HitboxScript>().damage);
                     obj.GetComponentInChildren<HitboxScript>().playerNum = getController().playerNum;
                     obj.GetComponentInChildren<HitboxScript>().action = action;
-                    List<HitboxModifier> list3 = new List<HitboxModifier>();
-                    list3.Add(new HitboxSounds(hitSound, "block1", false, 1.0f));
-                    obj.GetComponentInChildren<HitboxScript>().setModifiers(list3);
+                    List<HitboxModifier> hitboxMods = new List<HitboxModifier>();
+                    hitboxMods.Add(new HitboxSounds(hitSound, "block1", false, 1.0f));
+                    obj.GetComponentInChildren<HitboxScript>().setModifiers(hitboxMods);
                 }
             }
             for (int i = 0; i < effects.Count; i++) {
@@ -1480,12 +1480,12 @@ public class MizukiSatoController : BattleController {
                     obj.GetComponentInChildren<HitboxScript>().damage = (int)(obj.GetComponentInChildren<HitboxScript>().damage * getMult(getController().special));
                     obj.GetComponentInChildren<HitboxScript>().playerNum = getController().playerNum;
                     obj.GetComponentInChildren<HitboxScript>().action = action;
-                    List<HitboxModifier> list3 = new List<HitboxModifier>();
+                    List<HitboxModifier> hitboxMods = new List<HitboxModifier>();
                     // The ice arrow plays the freezing sound on both hit and block, and freezes
                     // through HitboxFreeze.
-                    list3.Add(new HitboxSounds("MizukiSato/freezing", "MizukiSato/freezing", false, 1.0f));
-                    list3.Add(new HitboxFreeze());
-                    obj.GetComponentInChildren<HitboxScript>().setModifiers(list3);
+                    hitboxMods.Add(new HitboxSounds("MizukiSato/freezing", "MizukiSato/freezing", false, 1.0f));
+                    hitboxMods.Add(new HitboxFreeze());
+                    obj.GetComponentInChildren<HitboxScript>().setModifiers(hitboxMods);
                 }
                 else {
                     // Stages change at thirds of the throw fraction. With 0.5 they switch at
@@ -1570,9 +1570,9 @@ public class MizukiSatoController : BattleController {
                 obj.GetComponentInChildren<HitboxScript>().damage = (int)(obj.GetComponentInChildren<HitboxScript>().damage * getMult(getController().special));
                 obj.GetComponentInChildren<HitboxScript>().playerNum = getController().playerNum;
                 obj.GetComponentInChildren<HitboxScript>().action = action;
-                List<HitboxModifier> list3 = new List<HitboxModifier>();
-                list3.Add(new HitboxSounds("hit4", "block1", false, 1.0f));
-                obj.GetComponentInChildren<HitboxScript>().setModifiers(list3);
+                List<HitboxModifier> hitboxMods = new List<HitboxModifier>();
+                hitboxMods.Add(new HitboxSounds("hit4", "block1", false, 1.0f));
+                obj.GetComponentInChildren<HitboxScript>().setModifiers(hitboxMods);
 
                 if (getAxis(key1 + getController().getSuffix()) == 0 && getAxis(key2 + getController().getSuffix()) == 0) {
                     // end + 0.01 moves past end, so isPastPercent(end) is true on the next frame
@@ -1646,9 +1646,9 @@ public class MizukiSatoController : BattleController {
             myMelon.GetComponentInChildren<HitboxScript>().damage = (int)(myMelon.GetComponentInChildren<HitboxScript>().damage * getMult(getController().special));
             myMelon.GetComponentInChildren<HitboxScript>().playerNum = getController().playerNum;
             myMelon.GetComponentInChildren<HitboxScript>().action = action;
-            List<HitboxModifier> list3 = new List<HitboxModifier>();
-            list3.Add(new HitboxSounds("hit13", "block1", false, 1.0f));
-            myMelon.GetComponentInChildren<HitboxScript>().setModifiers(list3);
+            List<HitboxModifier> hitboxMods = new List<HitboxModifier>();
+            hitboxMods.Add(new HitboxSounds("hit13", "block1", false, 1.0f));
+            myMelon.GetComponentInChildren<HitboxScript>().setModifiers(hitboxMods);
         }
 
         public override bool onUpdate() {
@@ -2097,9 +2097,9 @@ public class MizukiSatoController : BattleController {
                     laser.GetComponentInChildren<HitboxScript>().damage = (int)(getMult(getController().ultDamage) * laser.GetComponentInChildren<HitboxScript>().damage);
                     laser.GetComponentInChildren<HitboxScript>().playerNum = getController().playerNum;
                     laser.GetComponentInChildren<HitboxScript>().action = action;
-                    List<HitboxModifier> list3 = new List<HitboxModifier>();
-                    list3.Add(new HitboxSounds("hit14", "block1", false, 1.0f));
-                    laser.GetComponentInChildren<HitboxScript>().setModifiers(list3);
+                    List<HitboxModifier> hitboxMods = new List<HitboxModifier>();
+                    hitboxMods.Add(new HitboxSounds("hit14", "block1", false, 1.0f));
+                    laser.GetComponentInChildren<HitboxScript>().setModifiers(hitboxMods);
                 }
 
                 else if (UnityEngine.Random.Range(0, 60f) < 60f) {

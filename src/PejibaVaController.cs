@@ -136,9 +136,9 @@ public class PejibaVaController : BattleController {
 	/// </summary>
 	public void setMyHair(string modelName) {
 		// With no previous hair, the new one starts visible.
-		bool shadowMode = true;
+		bool wasVisible = true;
 		if(myHair != null) {
-			shadowMode = myHair.GetComponent<MeshRenderer>().enabled;
+			wasVisible = myHair.GetComponent<MeshRenderer>().enabled;
 			myHair.GetComponent<MeshRenderer>().enabled = false;
 		}
 		// The sound plays only when switching to "hairMessy" from a different hair, so repeated
@@ -163,7 +163,7 @@ public class PejibaVaController : BattleController {
 			}
 		}
 		// Throws if the object that was found has no MeshRenderer.
-		myHair.GetComponent<MeshRenderer>().enabled = shadowMode;
+		myHair.GetComponent<MeshRenderer>().enabled = wasVisible;
 	}
 	
 	/// <summary>
@@ -813,9 +813,9 @@ public class PejibaVaController : BattleController {
 				// frames gives 1.02^20 ≈ 1.49 times the size.
 				effectCircleOuter.transform.localScale = effectCircleOuter.transform.localScale*1.02f;
 				effectCircleInner.transform.localScale = effectCircleInner.transform.localScale*1.02f;
-				float brr = 3.0f;
-				effectCircleOuter.transform.localRotation = Quaternion.Euler(effectCircleOuter.transform.localRotation.eulerAngles + new Vector3(brr, brr, brr));
-				effectCircleInner.transform.localRotation = Quaternion.Euler(effectCircleInner.transform.localRotation.eulerAngles - new Vector3(brr, brr, brr));
+				float spinDegrees = 3.0f;
+				effectCircleOuter.transform.localRotation = Quaternion.Euler(effectCircleOuter.transform.localRotation.eulerAngles + new Vector3(spinDegrees, spinDegrees, spinDegrees));
+				effectCircleInner.transform.localRotation = Quaternion.Euler(effectCircleInner.transform.localRotation.eulerAngles - new Vector3(spinDegrees, spinDegrees, spinDegrees));
 				// Checked every frame, but effectCircleOuter goes null after Destroy. Unity's
 				// overloaded equality makes it compare equal to null on the next frame, so the
 				// burst is created only once.
@@ -927,13 +927,13 @@ public class PejibaVaController : BattleController {
 					GameObject myPlasmaBall = GameObject.Instantiate(prefab);
 					// A higher power means a slower ball: speed = 12 / powerLevel, so power 1
 					// gives 12 and power 2 gives 6.
-					Vector3 pee = direction.normalized*12.0f/powerLevel;
+					Vector3 toSet = direction.normalized*12.0f/powerLevel;
                     // getDirection() being false is taken as facing left, so the horizontal part
                     // is mirrored.
                     if(!getController().getDirection()) {
-    					pee.x *= -1;
+    					toSet.x *= -1;
 					}
-					myPlasmaBall.GetComponent<Rigidbody>().velocity = pee;
+					myPlasmaBall.GetComponent<Rigidbody>().velocity = toSet;
 					myPlasmaBall.transform.localScale = Vector3.one*powerLevel;
 					// Spawns 2 units ahead on the facing side and 3 units up, the same offset used
 					// by most of the projectiles below.
@@ -953,10 +953,10 @@ public class PejibaVaController : BattleController {
 					myPlasmaBall.GetComponentInChildren<HitboxScript>().stunTime = 0.75f*powerLevel;
 					myPlasmaBall.GetComponentInChildren<HitboxScript>().playerNum = getController().playerNum;
 					myPlasmaBall.GetComponentInChildren<HitboxScript>().action = action;
-					List<HitboxModifier> lmao = new List<HitboxModifier>();
-					lmao.Add(new HitboxSounds("hit8", "block1", false));
+					List<HitboxModifier> hitboxMods = new List<HitboxModifier>();
+					hitboxMods.Add(new HitboxSounds("hit8", "block1", false));
 					// Replaces all hitbox modifiers on the instance with just this sound.
-					myPlasmaBall.GetComponentInChildren<HitboxScript>().setModifiers(lmao);
+					myPlasmaBall.GetComponentInChildren<HitboxScript>().setModifiers(hitboxMods);
 					// Destroying the ring also stops this branch on later frames, so only one ball
 					// is fired per action.
 					Destroy(effectCircleOuter);
@@ -1031,11 +1031,11 @@ public class PejibaVaController : BattleController {
 				if(action.isPastPercent(percentToThrow)) {
 					GameObject prefab = getController().GetComponent<PejibaVaController>().loversDisk;
 					GameObject myLoversDisk = GameObject.Instantiate(prefab);
-					Vector3 pee = new Vector3(18, 0f);
+					Vector3 toSet = new Vector3(18, 0f);
                     if(!getController().getDirection()) {
-    					pee.x *= -1;
+    					toSet.x *= -1;
 					}
-					myLoversDisk.GetComponent<Rigidbody>().velocity = pee;
+					myLoversDisk.GetComponent<Rigidbody>().velocity = toSet;
 					myLoversDisk.transform.localScale = Vector3.one;
 					myLoversDisk.transform.position = action.getEntity().transform.position + new Vector3(getController().getDirection() ? 2 : -2, 3, 0);
 					myLoversDisk.GetComponent<ProjectileScript>().playerNum = getController().playerNum;
@@ -1045,9 +1045,9 @@ public class PejibaVaController : BattleController {
 					myLoversDisk.GetComponentInChildren<HitboxScript>().damage = (int)(BattleController.getMult(getController().special)*myLoversDisk.GetComponentInChildren<HitboxScript>().damage);
 					myLoversDisk.GetComponentInChildren<HitboxScript>().playerNum = getController().playerNum;
 					myLoversDisk.GetComponentInChildren<HitboxScript>().action = action;
-					List<HitboxModifier> lmao = new List<HitboxModifier>();
-					lmao.Add(new HitboxSounds("hit10", "block1", false));
-					myLoversDisk.GetComponentInChildren<HitboxScript>().setModifiers(lmao);
+					List<HitboxModifier> hitboxMods = new List<HitboxModifier>();
+					hitboxMods.Add(new HitboxSounds("hit10", "block1", false));
+					myLoversDisk.GetComponentInChildren<HitboxScript>().setModifiers(hitboxMods);
 					Destroy(effectCircleOuter);
 					Destroy(effectCircleInner);
 				}
@@ -1225,16 +1225,16 @@ public class PejibaVaController : BattleController {
 			GameObject prefab = getController().GetComponent<PejibaVaController>().plasmaBall;
 			GameObject myPlasmaBall = GameObject.Instantiate(prefab);
 			// Fixed speed of 36, which is three times the speed of a power-1 thrown ball.
-			Vector3 pee = direction.normalized*36.0f;
+			Vector3 toSet = direction.normalized*36.0f;
             if(!getController().getDirection()) {
-    			pee.x *= -1;
+    			toSet.x *= -1;
 			}
-			myPlasmaBall.GetComponent<Rigidbody>().velocity = pee;
+			myPlasmaBall.GetComponent<Rigidbody>().velocity = toSet;
 			myPlasmaBall.transform.localScale = Vector3.one*0.5f;
 			float displaceX = getController().getDirection() ? 2 : -2;
 			// Shots aimed straight down (LKHP air) have no forward offset, so they drop from above
 			// the character.
-			if(pee.x == 0) {
+			if(toSet.x == 0) {
 				displaceX = 0;
 			}
 			// Adds up to ±1 of random spread on X and Y for each ball.
@@ -1249,9 +1249,9 @@ public class PejibaVaController : BattleController {
 			myPlasmaBall.GetComponentInChildren<HitboxScript>().stunTime = 0.2f;
 			myPlasmaBall.GetComponentInChildren<HitboxScript>().playerNum = getController().playerNum;
 			myPlasmaBall.GetComponentInChildren<HitboxScript>().action = action;
-			List<HitboxModifier> lmao = new List<HitboxModifier>();
-			lmao.Add(new HitboxSounds("hit4", "block1", false));
-			myPlasmaBall.GetComponentInChildren<HitboxScript>().setModifiers(lmao);
+			List<HitboxModifier> hitboxMods = new List<HitboxModifier>();
+			hitboxMods.Add(new HitboxSounds("hit4", "block1", false));
+			myPlasmaBall.GetComponentInChildren<HitboxScript>().setModifiers(hitboxMods);
 			// Energy is taken per ball instead of up front. Each ball costs 11 / the energySaver
 			// multiplier, truncated to an int. A multiplier of 1 gives 11, so a full loop of four
 			// balls costs 44.
@@ -1331,9 +1331,9 @@ public class PejibaVaController : BattleController {
 					myLaser.GetComponentInChildren<HitboxScript>().damage = (int)(BattleController.getMult(getController().special)*myLaser.GetComponentInChildren<HitboxScript>().damage);
 					myLaser.GetComponentInChildren<HitboxScript>().playerNum = getController().playerNum;
 					myLaser.GetComponentInChildren<HitboxScript>().action = action;
-					List<HitboxModifier> lmao = new List<HitboxModifier>();
-					lmao.Add(new HitboxSounds("hit14", "block1", false));
-					myLaser.GetComponentInChildren<HitboxScript>().setModifiers(lmao);
+					List<HitboxModifier> hitboxMods = new List<HitboxModifier>();
+					hitboxMods.Add(new HitboxSounds("hit14", "block1", false));
+					myLaser.GetComponentInChildren<HitboxScript>().setModifiers(hitboxMods);
 				}
 			}
 			return false;
@@ -1476,9 +1476,9 @@ public class PejibaVaController : BattleController {
 					laser.GetComponentInChildren<HitboxScript>().damage = (int)(BattleController.getMult(getController().special)*laser.GetComponentInChildren<HitboxScript>().damage);
 					laser.GetComponentInChildren<HitboxScript>().playerNum = getController().playerNum;
 					laser.GetComponentInChildren<HitboxScript>().action = action;
-					List<HitboxModifier> lmao = new List<HitboxModifier>();
-					lmao.Add(new HitboxSounds("hit14", "block1", false));
-					laser.GetComponentInChildren<HitboxScript>().setModifiers(lmao);
+					List<HitboxModifier> hitboxMods = new List<HitboxModifier>();
+					hitboxMods.Add(new HitboxSounds("hit14", "block1", false));
+					laser.GetComponentInChildren<HitboxScript>().setModifiers(hitboxMods);
 				}
 			}
 			
@@ -1648,9 +1648,9 @@ public class PejibaVaController : BattleController {
 					blast.GetComponentInChildren<HitboxScript>().damage = (int)(BattleController.getMult(getController().special)*blast.GetComponentInChildren<HitboxScript>().damage);
 					blast.GetComponentInChildren<HitboxScript>().playerNum = getController().playerNum;
 					blast.GetComponentInChildren<HitboxScript>().action = action;
-					List<HitboxModifier> lmao = new List<HitboxModifier>();
-					lmao.Add(new HitboxSounds("hit12", "block1", false));
-					blast.GetComponentInChildren<HitboxScript>().setModifiers(lmao);
+					List<HitboxModifier> hitboxMods = new List<HitboxModifier>();
+					hitboxMods.Add(new HitboxSounds("hit12", "block1", false));
+					blast.GetComponentInChildren<HitboxScript>().setModifiers(hitboxMods);
 					
 					Destroy(effectBurstOuter2);
 					Destroy(effectBurstOuter);
@@ -1772,9 +1772,9 @@ public class PejibaVaController : BattleController {
 				wave.GetComponentInChildren<HitboxScript>().damage = (int)(BattleController.getMult(getController().special)*wave.GetComponentInChildren<HitboxScript>().damage);
 				wave.GetComponentInChildren<HitboxScript>().playerNum = getController().playerNum;
 				wave.GetComponentInChildren<HitboxScript>().action = action;
-				List<HitboxModifier> lmao = new List<HitboxModifier>();
-				lmao.Add(new HitboxSounds("hit12", "block1", false));
-				wave.GetComponentInChildren<HitboxScript>().setModifiers(lmao);
+				List<HitboxModifier> hitboxMods = new List<HitboxModifier>();
+				hitboxMods.Add(new HitboxSounds("hit12", "block1", false));
+				wave.GetComponentInChildren<HitboxScript>().setModifiers(hitboxMods);
 			}
 			return false;
 		}
@@ -1834,9 +1834,9 @@ public class PejibaVaController : BattleController {
 				ball.GetComponentInChildren<HitboxScript>().damage = (int)(BattleController.getMult(getController().special)*BattleController.getMult(getController().ultDamage)*ball.GetComponentInChildren<HitboxScript>().damage);
 				ball.GetComponentInChildren<HitboxScript>().playerNum = getController().playerNum;
 				ball.GetComponentInChildren<HitboxScript>().action = action;
-				List<HitboxModifier> lmao = new List<HitboxModifier>();
-				lmao.Add(new HitboxSounds("hit2", "block1", false));
-				ball.GetComponentInChildren<HitboxScript>().setModifiers(lmao);
+				List<HitboxModifier> hitboxMods = new List<HitboxModifier>();
+				hitboxMods.Add(new HitboxSounds("hit2", "block1", false));
+				ball.GetComponentInChildren<HitboxScript>().setModifiers(hitboxMods);
 			}
 			return false;
 		}
@@ -2048,9 +2048,9 @@ public class PejibaVaController : BattleController {
 					laser.GetComponentInChildren<HitboxScript>().damage = (int)(BattleController.getMult(getController().special)*BattleController.getMult(getController().ultDamage)*laser.GetComponentInChildren<HitboxScript>().damage);
 					laser.GetComponentInChildren<HitboxScript>().playerNum = getController().playerNum;
 					laser.GetComponentInChildren<HitboxScript>().action = action;
-					List<HitboxModifier> lmao = new List<HitboxModifier>();
-					lmao.Add(new HitboxSounds("hit14", "block1", false));
-					laser.GetComponentInChildren<HitboxScript>().setModifiers(lmao);
+					List<HitboxModifier> hitboxMods = new List<HitboxModifier>();
+					hitboxMods.Add(new HitboxSounds("hit14", "block1", false));
+					laser.GetComponentInChildren<HitboxScript>().setModifiers(hitboxMods);
 				}
 			}
 			
