@@ -81,7 +81,7 @@ public class ActionPhysicalClash : ActionModifier{
 		// Roughly one tick in three plays a random hit sound.
 		if (Random.Range (0f, 60f) < 20) {
 			GameObject toPlay = Jukebox.getSfxPlayer ();
-			toPlay.transform.position = ((Component)getController ()).transform.position;
+			toPlay.transform.position = getController ().transform.position;
             toPlay.GetComponent<SoundEffectPlayerScript>().playSoundEffect("hit" + Random.Range(0, 6), true, false, 0.5f);
 		}
 		timer += Time.deltaTime;
@@ -95,9 +95,9 @@ public class ActionPhysicalClash : ActionModifier{
 	public override bool shouldFinish(){ 
         if (timer > 2)
         {
-            // otherClash comes from player1 and clash from player2, matching count1 and count2.
-            float otherClash = BattleController.getMult(CameraController.currentCam.player1.GetComponent<BattleController>().clash);
-            float clash = BattleController.getMult(CameraController.currentCam.player2.GetComponent<BattleController>().clash);
+            // clash1 comes from player1 and clash2 from player2, matching count1 and count2.
+            float clash1 = BattleController.getMult(CameraController.currentCam.player1.GetComponent<BattleController>().clash);
+            float clash2 = BattleController.getMult(CameraController.currentCam.player2.GetComponent<BattleController>().clash);
             bool hit = false;
             float dmg = 0;
             // The loser's own copy builds the hitbox on itself: player 1's copy when count1 is
@@ -106,12 +106,12 @@ public class ActionPhysicalClash : ActionModifier{
             {
                 // The damage scales by the ratio of multipliers, e.g. multipliers 1.2 and 1.0 give
                 // 2500 * 1.2 / 1.0 = 3000.
-                dmg = 2500f * clash / otherClash;
+                dmg = 2500f * clash2 / clash1;
                 hit = true;
             }
             if(count1 >= count2 && !action.getEntity().GetComponent<BattleController>().playerNum)
             {
-                dmg = 2500f * otherClash / clash;
+                dmg = 2500f * clash1 / clash2;
                 hit = true;
             }
             if (hit)
@@ -120,7 +120,7 @@ public class ActionPhysicalClash : ActionModifier{
                 // and is owned by the opposing player.
                 GameObject hitbox = GameObject.CreatePrimitive(PrimitiveType.Cube);
                 Object.Destroy(hitbox.GetComponent<MeshRenderer>());
-                hitbox.transform.position = ((Component)getController()).transform.position;
+                hitbox.transform.position = getController().transform.position;
                 hitbox.layer = LayerMask.NameToLayer("Hitboxes");
                 hitbox.GetComponent<Collider>().isTrigger = true;
                 hitbox.AddComponent<HitboxScript>();

@@ -609,7 +609,7 @@ public class CaheWuwaController : BattleController {
 				if (UnityEngine.Random.Range (0f, 60f) < 60) {
 					// The sparkle prefab is read from the owning CaheWuwaController's effects
 					// field, so this modifier needs that controller type.
-					GameObject effect = (GameObject)GameObject.Instantiate (((CaheWuwaController)getController ()).GetComponent<CaheWuwaController> ().effects);
+					GameObject effect = (GameObject)GameObject.Instantiate (((CaheWuwaController)getController ()).effects);
 					effect.transform.localScale = Vector3.one * 0.2f;
 					// Each sparkle is offset by 0 to 1 unit along the sword's forward, right and
 					// up axes, which scatters it in a box on one side of the sword.
@@ -649,7 +649,7 @@ public class CaheWuwaController : BattleController {
 					proj.GetComponentInChildren<HitboxScript> ().playerNum = getController ().playerNum;
 					proj.GetComponentInChildren<HitboxScript> ().action = action;
 					List<HitboxModifier> mods = new List<HitboxModifier> ();
-					mods.Add ((HitboxModifier)new HitboxSounds (hitSound, "block1", false, 1f));
+					mods.Add (new HitboxSounds (hitSound, "block1", false, 1f));
 					// Any hitbox modifiers on the prefab are replaced by this one sound modifier.
 					proj.GetComponentInChildren<HitboxScript> ().setModifiers (mods);
 				}
@@ -778,7 +778,7 @@ public class CaheWuwaController : BattleController {
 			// after endTime so existing sparkles can expire.
 			if(action.isPastPercent(startTime) && !action.isPastPercent(endTime)){
 				if (UnityEngine.Random.Range (0f, 60f) < 60) {
-					GameObject effect = (GameObject)GameObject.Instantiate (((CaheWuwaController)getController ()).GetComponent<CaheWuwaController> ().effects);
+					GameObject effect = (GameObject)GameObject.Instantiate (((CaheWuwaController)getController ()).effects);
 					effect.transform.localScale = Vector3.one * 0.2f;
 					effect.transform.position = sword.transform.position + sword.transform.forward * UnityEngine.Random.Range(0f,1f) + sword.transform.right * UnityEngine.Random.Range (0f, 1f) + sword.transform.up * UnityEngine.Random.Range (0f, 1f);
 					effect.transform.rotation = Quaternion.identity;

@@ -175,11 +175,11 @@ public class CharacterSelectScript : MonoBehaviour {
 
 				// An odd width centres on a whole column, an even width on a half step. With width
 				// 6 the offsets run -2.5 to 2.5.
-				float xx = j - (int)((width-1)/2);
+				float xx = j - ((width-1)/2);
 				if (width % 2 == 0) {
 					xx = j - ((width-1f)/2f);
 				}
-				float yy = i - (int)((height-1)/2);
+				float yy = i - ((height-1)/2);
 				if (height % 2 == 0) {
 					yy = i - ((height-1f)/2f);
 				}
@@ -241,8 +241,7 @@ public class CharacterSelectScript : MonoBehaviour {
 		// Resources.Load returns null when no prefab exists at this path, and Instantiate then
 		// fails, so each selectable character needs a matching prefab under
 		// Prefabs/CharacterSelect.
-		GameObject gameObject = (GameObject)Resources.Load("Prefabs/CharacterSelect/"+charName, typeof(GameObject)); 
-		return gameObject;
+		return (GameObject)Resources.Load("Prefabs/CharacterSelect/"+charName, typeof(GameObject));
 	}
 
 	/// <summary>
@@ -511,8 +510,7 @@ public class CharacterSelectScript : MonoBehaviour {
 					favIndex1 = 0;
 					// Favourites mode starts only if at least one saved team exists. Otherwise the
 					// press does nothing.
-					bool possibles = SetRosterToFavorites (favIndex1, true);
-					if (possibles) {
+					if (SetRosterToFavorites (favIndex1, true)) {
 						mode1 = 3;
 					}
 				} else if (pos1 == 1) { //Random Character
@@ -695,8 +693,7 @@ public class CharacterSelectScript : MonoBehaviour {
 				// no team is there, the cursor steps back. If none are left at all, the side
 				// returns to picking with an empty lineup.
 				RemoveFavorite (favIndex1);
-				bool possible = SetRosterToFavorites (favIndex1, true);
-				if (!possible) {
+				if (!SetRosterToFavorites (favIndex1, true)) {
 					favIndex1--;
 					if (favIndex1 < 0) {
 						mode1 = 0;
@@ -727,11 +724,11 @@ public class CharacterSelectScript : MonoBehaviour {
 		for (int i = 0; i < selections1.Count; i++) {
 			// Models spread over 5.73 world units. Example: 5 models give sep 5.73/4 = 1.4325, and
 			// x runs from -1.8 to -7.53. A single model uses sep 5.73 and is nudged to -3.71.
-			float count = selections1.Count;
-			if (count > 2) {
-				count--;
+			float divisor = selections1.Count;
+			if (divisor > 2) {
+				divisor--;
 			} 
-			float sep = 5.73f / count;
+			float sep = 5.73f / divisor;
 			float coord = -1.8f - sep * i;
 			if (selections1.Count == 1) {
 				coord -= sep / 3;
@@ -805,8 +802,7 @@ public class CharacterSelectScript : MonoBehaviour {
 				canPressLP2 = false;
 				if (pos2 == 0) {	//Favorites
 					favIndex2 = 0;
-					bool possibles = SetRosterToFavorites (favIndex2, false);
-					if (possibles) {
+					if (SetRosterToFavorites (favIndex2, false)) {
 						mode2 = 3;
 					}
 				} else if (pos2 == 1) { //Random Character
@@ -950,8 +946,7 @@ public class CharacterSelectScript : MonoBehaviour {
 			} else if (InputManager.GetAxis ("MedPunch_2",PlayerID.One) > 0 && canPressMP2) {
 				canPressMP2 = false;
 				RemoveFavorite (favIndex2);
-				bool possible = SetRosterToFavorites (favIndex2, false);
-				if (!possible) {
+				if (!SetRosterToFavorites (favIndex2, false)) {
 					favIndex2--;
 					if (favIndex2 < 0) {
 						mode2 = 0;
@@ -978,11 +973,11 @@ public class CharacterSelectScript : MonoBehaviour {
 			nameplates2.Add(nameplate);
 		}
 		for (int i = 0; i < selections2.Count; i++) {
-			float count = selections2.Count;
-			if (count > 2) {
-				count--;
+			float divisor = selections2.Count;
+			if (divisor > 2) {
+				divisor--;
 			} 
-			float sep = 5.73f / count;
+			float sep = 5.73f / divisor;
 			// Side two mirrors side one to the right of x = 1.8, with its nameplate index rising
 			// to the right.
 			float coord = 1.8f + sep * i;
