@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Tests.Play;
 
 namespace Tests
 {
@@ -11,9 +12,6 @@ namespace Tests
     public class BattleTests
     {
         static readonly string[] Mizuki = { "MizukiSato" }, Cahe = { "CaheWuwa" }, Pejiba = { "PejibaVa" };
-
-        static BattleController F(bool p1) { return CameraController.currentCam.getPlayer(p1).GetComponent<BattleController>(); }
-        static TeamController Team() { return Object.FindObjectOfType<TeamController>(); }
 
         static string Line(Play p, string start)
         {

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
+using static Tests.Play;
 
 namespace Tests
 {
@@ -48,8 +49,6 @@ namespace Tests
             p.Do("wait 2", "K L 8", aim + " 60", "wait 60");
             Assert.Equal(hits, F(false).health < F(false).maxHealth);
         }
-
-        static BattleController F(bool p1) { return CameraController.currentCam.getPlayer(p1).GetComponent<BattleController>(); }
 
         // Everything the moves spawn: projectiles, shadows, sparks and effects.
         static int Spawned()

@@ -31,8 +31,11 @@ namespace Tests
         }
 
         internal string Screen() { return game.Screen(); }
-        internal string Scene() { return SceneManagerName(); }
-        static string SceneManagerName() { return UnityEngine.SceneManagement.SceneManager.GetActiveScene().name; }
+        internal string Scene() { return UnityEngine.SceneManagement.SceneManager.GetActiveScene().name; }
+
+        // The fighter on side 1 (true) or side 2, and the battle's or select screen's team controller.
+        internal static BattleController F(bool p1) { return CameraController.currentCam.getPlayer(p1).GetComponent<BattleController>(); }
+        internal static TeamController Team() { return UnityEngine.Object.FindObjectOfType<TeamController>(); }
 
         // Title, then the input editor.
         internal static Play ToInputEditor(int seed = 1, string dataFolder = null)

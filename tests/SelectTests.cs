@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
+using static Tests.Play;
 
 namespace Tests
 {
@@ -11,7 +12,6 @@ namespace Tests
     public class SelectTests
     {
         static Play ToSelect(string data = null) { return Play.ToInputEditor(1, data).Do("click Play", "wait"); }
-        static TeamController Team() { return Object.FindObjectOfType<TeamController>(); }
 
         static ColorSwapScript Model(string name)
         {
