@@ -29,8 +29,6 @@ namespace Player
 
         internal static GameObject Ui(string name, Transform parent) { return Go(name, parent, true); }
 
-        internal static T Add<T>(GameObject go) where T : Component { return go.AddComponent<T>(); }
-
         internal static Text Text(string name, Transform parent, string text = "")
         {
             Text t = Ui(name, parent).AddComponent<Text>();

@@ -9,7 +9,7 @@ namespace Player
     {
         internal static void Battle()
         {
-            StageControl stage = Build.Add<StageControl>(Build.Go("Stage"));
+            StageControl stage = Build.Go("Stage").AddComponent<StageControl>();
             stage.minX = -10;
             stage.maxX = 10;
             stage.ground = 0;
@@ -18,16 +18,16 @@ namespace Player
             Solid("RightWall", "BoundaryWalls", new Vector3(25, 10, 0), new Vector3(2, 40, 20));
 
             Camera main = Build.Camera("Main Camera", true, new Vector3(0, 6.5f, -18.97f));
-            Build.Add<CameraController>(main.gameObject);
-            Build.Add<CameraScale>(main.gameObject);
-            Build.Add<CameraFollow>(Build.Camera("P1FocusCamera", false, Vector3.zero).gameObject).GetComponent<Camera>().enabled = false;
-            Build.Add<CameraFollow>(Build.Camera("P2FocusCamera", false, Vector3.zero).gameObject).GetComponent<Camera>().enabled = false;
-            Build.Add<CloseUpCameraScript>(Build.Camera("CloseUpCamera", false, Vector3.zero).gameObject).GetComponent<Camera>().enabled = false;
-            Build.Add<BattleStartCameras>(Build.Go("BattleStartCameras"));
+            main.gameObject.AddComponent<CameraController>();
+            main.gameObject.AddComponent<CameraScale>();
+            Build.Camera("P1FocusCamera", false, Vector3.zero).gameObject.AddComponent<CameraFollow>().GetComponent<Camera>().enabled = false;
+            Build.Camera("P2FocusCamera", false, Vector3.zero).gameObject.AddComponent<CameraFollow>().GetComponent<Camera>().enabled = false;
+            Build.Camera("CloseUpCamera", false, Vector3.zero).gameObject.AddComponent<CloseUpCameraScript>().GetComponent<Camera>().enabled = false;
+            Build.Go("BattleStartCameras").AddComponent<BattleStartCameras>();
 
             GameObject box = Build.Go("Jukebox");
             box.AddComponent<AudioSource>();
-            Build.Add<Jukebox>(box).sfxPlayer = Assets.sfxPlayer;
+            box.AddComponent<Jukebox>().sfxPlayer = Assets.sfxPlayer;
 
             Canvas canvas = Build.Canvas();
             Hud("HUD1", canvas.transform, true);
@@ -47,7 +47,7 @@ namespace Player
         static void Hud(string name, Transform canvas, bool team)
         {
             Transform hud = Build.Ui(name, canvas).transform;
-            Build.Add<HUDController>(hud.gameObject).team = team;
+            hud.gameObject.AddComponent<HUDController>().team = team;
             for (int i = 0; i < 5; i++) Build.Image("Icon" + (i == 0 ? "" : "" + i), hud);
             for (int i = 0; i < 5; i++) Bar("Health" + (i == 0 ? "" : "" + i), hud);
             for (int i = 0; i < 5; i++) Bar("Energy" + (i == 0 ? "" : "" + i), hud);
@@ -74,13 +74,13 @@ namespace Player
         static void Pause(Transform canvas)
         {
             GameObject pause = Build.Image("PauseMenu", canvas).gameObject;
-            Build.Add<PauseScript>(pause);
+            pause.AddComponent<PauseScript>();
             Build.Text("PauseHeader", pause.transform, "PAUSED");
             Build.Text("Text", pause.transform, "RESUME");
             Build.Text("Text (1)", pause.transform, "COMMAND LIST");
             Build.Text("Text (2)", pause.transform, "QUIT");
             GameObject list = Build.Image("CommandListBack", pause.transform).gameObject;
-            Build.Add<CommandListScript>(list).icons = System.Array.ConvertAll(new[] { "Forward", "LP", "LK", "MP", "MK", "HP", "HK" }, Art.Sprite);
+            list.AddComponent<CommandListScript>().icons = System.Array.ConvertAll(new[] { "Forward", "LP", "LK", "MP", "MK", "HP", "HK" }, Art.Sprite);
             for (int row = 1; row <= 6; row++)
             {
                 Transform r = Build.Ui("MoveUI" + row, list.transform).transform;
@@ -99,8 +99,8 @@ namespace Player
         internal static void StartBattle(string[] team1, string[] team2, bool human1, bool human2)
         {
             if (Object.FindObjectOfType<TeamUtility.IO.InputManager>() == null)
-                Build.Add<TeamUtility.IO.InputManager>(Build.Go("InputManager"));
-            TeamController team = Build.Add<TeamController>(Build.Go("TeamController"));
+                Build.Go("InputManager").AddComponent<TeamUtility.IO.InputManager>();
+            TeamController team = Build.Go("TeamController").AddComponent<TeamController>();
             team.team1 = new List<string>(team1);
             team.team2 = new List<string>(team2);
             team.costumes1 = new List<int>();

@@ -11,7 +11,7 @@ namespace Player
         static void MainCamera()
         {
             Camera cam = Build.Camera("Main Camera", true, new Vector3(0, 1, -10));
-            Build.Add<CameraScale>(cam.gameObject);
+            cam.gameObject.AddComponent<CameraScale>();
         }
 
         internal static void Title()
@@ -19,19 +19,19 @@ namespace Player
             MainCamera();
             Canvas canvas = Build.Canvas();
             Build.Text("TitleText", canvas.transform, "PRESS ANY BUTTON");
-            Build.Add<TitlePressAnyButton>(Build.Go("Title"));
+            Build.Go("Title").AddComponent<TitlePressAnyButton>();
         }
 
         internal static void InputEditor()
         {
-            Build.Add<TeamUtility.IO.InputManager>(Build.Go("InputManager"));
+            Build.Go("InputManager").AddComponent<TeamUtility.IO.InputManager>();
             MainCamera();
             Canvas canvas = Build.Canvas();
-            Build.Add<RandomColorScript>(Build.Image("Background", canvas.transform).gameObject);
+            Build.Image("Background", canvas.transform).gameObject.AddComponent<RandomColorScript>();
             GameObject panel = Build.Ui("Panel", canvas.transform);
             GameObject select = Build.Ui("SelectPanel", panel.transform);
             Build.Text("SelectPanelText", select.transform, "PRESS A KEY (BACKSPACE CANCELS, ESCAPE UNBINDS)");
-            MyInput input = Build.Add<MyInput>(Build.Go("MyInput"));
+            MyInput input = Build.Go("MyInput").AddComponent<MyInput>();
 
             foreach (string player in new[] { "_1", "_2" })
             {
@@ -40,8 +40,8 @@ namespace Player
                     Rebind(canvas, dir + player, "+", true, true);
                     Rebind(canvas, dir + player, "-", true, false);
                     if (player == "_1") Rebind(canvas, dir + player, "Joy", false, true);
-                    Toggle invert = Build.Add<Toggle>(Build.Ui(dir + player + " Invert", canvas.transform));
-                    ShowToggledInvert show = Build.Add<ShowToggledInvert>(invert.gameObject);
+                    Toggle invert = Build.Ui(dir + player + " Invert", canvas.transform).AddComponent<Toggle>();
+                    ShowToggledInvert show = invert.gameObject.AddComponent<ShowToggledInvert>();
                     show.myAxis = dir + player;
                     Build.clicks[invert.gameObject] = show.SetInvertToggle;
                 }
@@ -49,13 +49,13 @@ namespace Player
                 {
                     Rebind(canvas, b + player, "Key", true, true);
                     if (player == "_1") Rebind(canvas, b + player, "Joy", false, true);
-                    Build.Add<LightUpButton>(Build.Image(b + player + " Light", canvas.transform).gameObject).buttonName = b + player;
+                    Build.Image(b + player + " Light", canvas.transform).gameObject.AddComponent<LightUpButton>().buttonName = b + player;
                 }
             }
 
-            PlayButton play = Build.Add<PlayButton>(Build.Button("Play", canvas.transform, "PLAY", null));
+            PlayButton play = Build.Button("Play", canvas.transform, "PLAY", null).AddComponent<PlayButton>();
             Build.clicks[play.gameObject] = play.Play;
-            BackButton back = Build.Add<BackButton>(Build.Button("Back", canvas.transform, "BACK", null));
+            BackButton back = Build.Button("Back", canvas.transform, "BACK", null).AddComponent<BackButton>();
             back.sceneToGoTo = Game.TitleScene;
             Build.clicks[back.gameObject] = back.goBack;
             Build.Button("Reset", canvas.transform, "RESET", input.ResetInputs);
@@ -64,7 +64,7 @@ namespace Player
         static void Rebind(Canvas canvas, string axis, string which, bool keyOrJoy, bool direction)
         {
             GameObject button = Build.Button(axis + " " + which, canvas.transform, "", null);
-            InputButtonScript script = Build.Add<InputButtonScript>(button);
+            InputButtonScript script = button.AddComponent<InputButtonScript>();
             script.axis = axis;
             script.keyOrJoy = keyOrJoy;
             script.direction = direction;

@@ -18,7 +18,7 @@ namespace Player
             effects.numChoices = 5;
 
             Canvas canvas = Build.Canvas();
-            Build.Add<RandomColorScript>(Build.Image("Background", canvas.transform).gameObject);
+            Build.Image("Background", canvas.transform).gameObject.AddComponent<RandomColorScript>();
             StartButton("PressStart1", canvas.transform);
             StartButton("PressStart2", canvas.transform);
             Build.Image("PressCPUImage", canvas.transform);
@@ -28,11 +28,11 @@ namespace Player
                 Build.Ui(ui + "1", canvas.transform);
                 Build.Ui(ui + "2", canvas.transform);
             }
-            BackButton back = Build.Add<BackButton>(Build.Button("Back", canvas.transform, "BACK", null));
+            BackButton back = Build.Button("Back", canvas.transform, "BACK", null).AddComponent<BackButton>();
             back.sceneToGoTo = "InputEditorScene";
             Build.clicks[back.gameObject] = back.goBack;
 
-            TeamController team = Build.Add<TeamController>(Build.Go("TeamController"));
+            TeamController team = Build.Go("TeamController").AddComponent<TeamController>();
             team.team1 = new List<string>();
             team.team2 = new List<string>();
             team.costumes1 = new List<int>();
@@ -40,7 +40,7 @@ namespace Player
             team.random1 = new List<string>();
             team.random2 = new List<string>();
 
-            CharacterSelectScript select = Build.Add<CharacterSelectScript>(Build.Go("CharacterSelect"));
+            CharacterSelectScript select = Build.Go("CharacterSelect").AddComponent<CharacterSelectScript>();
             select.portraitPrefab = Assets.portrait;
             select.nameplatePrefab = Assets.nameplate;
             select.questionMarkPrefab = Assets.questionMark;

@@ -52,7 +52,6 @@ namespace UnityEngine
                 if (go.transform.parent == null && !go.keptOnLoad) DestroyNow(go);
             activeScene = name;
             deferAwake = true;
-            int before = objects.Count;
             try { scenes[name](); }
             finally { deferAwake = false; }
             foreach (GameObject go in SceneObjects())
