@@ -117,13 +117,13 @@ namespace TeamUtility.IO
 			float value;
 			if(axis.type == InputType.Button)
 			{
-				value = (IsHeld(axis.positive) || IsHeld(axis.altPositive)) ? 1 : 0;
+				value = (Input.GetKey(axis.positive) || Input.GetKey(axis.altPositive)) ? 1 : 0;
 			}
-			else if(IsHeld(axis.positive))
+			else if(Input.GetKey(axis.positive))
 			{
 				value = 1;
 			}
-			else if(IsHeld(axis.negative))
+			else if(Input.GetKey(axis.negative))
 			{
 				value = -1;
 			}
@@ -132,11 +132,6 @@ namespace TeamUtility.IO
 				value = Input.GetAxis("joy_" + axis.joystick + "_axis_" + axis.axis);
 			}
 			return axis.invert ? -value : value;
-		}
-
-		private static bool IsHeld(KeyCode key)
-		{
-			return key != KeyCode.None && Input.GetKey(key);
 		}
 	}
 }
